@@ -1,0 +1,38 @@
+using System.Windows.Forms;
+
+using Framework.Core.Services.FileService;
+using Framework.Core.Util.SysInfo;
+
+namespace Framework.Controls.ExTreeView.CategoryTree
+{
+	/// <summary>
+	/// Summary description for CategoryTreeView.
+	/// </summary>
+	public class CategoryTreeView : ExTreeView
+	{
+		/// <summary>
+		/// Starts empty. The setter replaces the whole collection, and handlers subscribed to the
+		/// old collection stay with it.
+		/// </summary>
+		private FolderNodeCollection categories = new FolderNodeCollection();
+
+		public CategoryTreeView()
+		{
+		}
+
+		public FolderNodeCollection Categories
+		{
+			get { return categories; }
+			set { categories = value; }
+		}
+		
+		/// <summary>
+		/// Does nothing beyond the base handler, so selecting a node behaves exactly as in
+		/// ExTreeView.
+		/// </summary>
+		protected override void OnAfterSelect(TreeViewEventArgs e)
+		{
+			base.OnAfterSelect (e);
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace Framework.Data.DataAccess
+{
+	public enum DatabaseType
+	{
+		SQLServer,
+		Oracle,
+		OleDBSupported
+	}
+}
