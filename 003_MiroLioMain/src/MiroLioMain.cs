@@ -7,15 +7,10 @@ using Framework.Controls.ExTabControl;
 using Framework.Controls.Common;
 using Framework.Core.GUI;
 using Framework.Core.Command;
-using Framework.Core.Command.Bases;
-using Framework.Core.Command.Builder;
-using Framework.Core.Command.Provider;
-using Framework.Core.Config;
 using Framework.Core.Logger;
 using Framework.Core.Properties;
 using Framework.Core.Util;
 using Framework.Core.Services;
-using Framework.Core.Services.DataProviderService;
 using Framework.Core.Services.FontService;
 using Framework.Core.Services.ImageService;
 using Framework.Core.Services.MenuService;
@@ -23,7 +18,6 @@ using Framework.Core.Services.MessageService;
 using Framework.Core.Services.Resources;
 using Framework.Core.Services.StatusService;
 using Framework.Core.Services.ToolbarService;
-using Framework.DataProvider;
 using MiroLio.Main.Commands;
 using MiroLio.Main.ProjectTree;
 using MiroLio.Main.Views;
@@ -79,7 +73,7 @@ namespace MiroLio.Main
 
 			// Set title 
 						
-			LogManager.Instance.LogLevel = LogLevel.DEBUG;
+			LogManager.Instance.LogLevel = LogLevel.Debug;
 			// The log level is forced to DEBUG at every start, no matter what the preferences say.
 			this.Text = SOFTWARE_NAME;
 						

@@ -32,6 +32,8 @@ namespace MiroLio.Main
 			try
 			{
 				mainForm = new MiroLioMain();
+				mainForm.Loaded += new EventHandler(mainForm_Loaded);
+				splashWindow.Show();
 
 				Application.Run(mainForm);
 			}
@@ -43,8 +45,7 @@ namespace MiroLio.Main
 		}
 
 		/// <summary>
-		/// This hides the splash window, but it only runs if it is subscribed to the form's Loaded
-		/// event.
+		/// Hides the splash window once the form has loaded.
 		/// </summary>
 		private static void mainForm_Loaded(object sender, EventArgs e)
 		{

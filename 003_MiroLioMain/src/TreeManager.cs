@@ -3,12 +3,10 @@ using System.Collections;
 using System.Diagnostics;
 using System.Windows.Forms;
 
-using Framework.Controls.ExTreeView;
 using Framework.Core.Logger;
 using Framework.Core.Services;
 using Framework.Core.Services.MessageService;
 using Framework.Controls.Dialogs;
-using Framework.Core.Services.ProgressService;
 using Framework.Data.Persistence;
 
 using MiroLio.Main.Dialogs;

@@ -193,6 +193,4 @@ namespace Framework.Controls.Common
 			}
 		}
 	}
-
-	public enum RangeStyle {Horizontal, Vertical}
 }

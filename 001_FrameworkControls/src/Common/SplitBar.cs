@@ -91,6 +91,4 @@ namespace Framework.Controls.Common
 		{
 		}
 	}
-
-	public enum SplitBarStyle{HSplit, VSplit};
 }

@@ -7,7 +7,6 @@ using Framework.Controls.Common;
 using Framework.Core.Services;
 using Framework.Controls.Dialogs.Preferences;
 using Framework.Core.Services.FontService;
-using Framework.Core.Services.Icons;
 using Framework.Core.Services.Resources;
 using Framework.Core.Util;
 

@@ -72,6 +72,25 @@ namespace Framework.Controls.Dialogs
 		}
 
 		/// <summary>
+		/// Fills the list from the languages added, each key once, the item's ID being the key and
+		/// its image key the key plus LAN_ICON_EXTENSION.
+		/// </summary>
+		public void LoadLanguages()
+		{
+			lstLanguages.Items.Clear();
+			System.Collections.ArrayList loaded = new System.Collections.ArrayList();
+			for (int i = 0; i < langKeys.Count; i ++)
+			{
+				if (loaded.Contains(langKeys[i]))
+					continue;
+				loaded.Add(langKeys[i]);
+				ExListViewItem item = new ExListViewItem(langKeys[i], langLabels[i].ToString());
+				item.ImageKey = langKeys[i] + LAN_ICON_EXTENSION;
+				lstLanguages.Items.Add(item);
+			}
+		}
+
+		/// <summary>
 		/// Clean up any resources being used.
 		/// </summary>
 		protected override void Dispose( bool disposing )

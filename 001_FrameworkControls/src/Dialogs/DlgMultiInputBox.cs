@@ -109,8 +109,9 @@ namespace Framework.Controls.Dialogs
 				dlgMultiInputBox.InputEntries = inputEntries;
 				dlgMultiInputBox.Reform();
 			}
+			// Null after Cancel or the close box; otherwise there is one value per entry.
+			dlgMultiInputBox.resultList = null;
 			dlgMultiInputBox.ShowDialog();
-			// Null after Cancel; otherwise there is one value per entry.
 			return dlgMultiInputBox.resultList;
 		}
 
@@ -398,6 +399,15 @@ namespace Framework.Controls.Dialogs
 		protected object[] initValue;
 		protected bool isParallel;
 		protected Size size;
+
+		public InputEntry(string title, InputEntryType type, object[] initValue, bool isParallel, Size size)
+		{
+			this.title = title;
+			this.type = type;
+			this.initValue = initValue;
+			this.isParallel = isParallel;
+			this.size = size;
+		}
 	
 		public string Title
 		{

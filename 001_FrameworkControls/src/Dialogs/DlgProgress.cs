@@ -10,7 +10,7 @@ namespace Framework.Controls.Dialogs
 	/// Borderless, 80% opaque window with no control box, so it offers no close button; the caller
 	/// closes it.
 	/// </summary>
-	public class DlgProgress : Framework.Controls.DialogFormBase
+	public class DlgProgress : Framework.Controls.Dialogs.DialogFormBase
 	{
 		private System.ComponentModel.IContainer components;
         internal System.Windows.Forms.ProgressBar progressBar;

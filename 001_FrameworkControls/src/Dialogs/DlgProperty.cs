@@ -181,10 +181,15 @@ namespace Framework.Controls.Dialogs
 		/// <summary>
 		/// 取消按钮[Cancel]事件
 		/// </summary>
+		private void btnOK_Click(object sender, System.EventArgs e)
+		{
+			this.DialogResult = DialogResult.OK;
+			this.Close();
+		}
+
 		private void btnCancel_Click(object sender, System.EventArgs e)
 		{
-			// Cancel ends the whole application, not only this dialog.
-			Application.Exit();
+			this.Close();
 		}
 		/// <summary>
 		/// 私有对象

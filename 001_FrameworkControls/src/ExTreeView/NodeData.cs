@@ -54,6 +54,22 @@ namespace Framework.Controls.ExTreeView
 		}
 
 		/// <summary>
+		/// Takes the values of the stored entity; subclasses holding entities override it.
+		/// </summary>
+		public virtual void RefreshData(IPersistenceEntity pe)
+		{
+			name = pe.Name;
+		}
+
+		/// <summary>
+		/// Writes the values into the stored entity and returns it; null where none is held.
+		/// </summary>
+		public virtual IPersistenceEntity UpdateEntity()
+		{
+			return null;
+		}
+
+		/// <summary>
 		/// The tree shows the node by its name, so renaming through Name changes what ToString
 		/// returns.
 		/// </summary>

@@ -8,7 +8,6 @@ using Framework.Core.Logger;
 using Framework.Core.Services.FileService;
 using Framework.Core.Services.ImageService;  
 using Framework.Core.Util;
-using Framework.Core.Util.SysInfo;
 using Framework.Controls.Common;
 
 namespace Framework.Controls.ListView
@@ -308,6 +307,21 @@ namespace Framework.Controls.ListView
 			if (iconChanged != null)
 			{
 				iconChanged(this, e);
+			}
+		}
+
+		/// <summary>
+		/// Selects the tab page holding this view.
+		/// </summary>
+		public void BringPadToFront()
+		{
+			for (Control control = Parent; control != null; control = control.Parent)
+			{
+				if (control is TabPage && control.Parent is TabControl)
+				{
+					((TabControl) control.Parent).SelectedTab = (TabPage) control;
+					return;
+				}
 			}
 		}
 

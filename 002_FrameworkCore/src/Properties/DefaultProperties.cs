@@ -37,12 +37,12 @@ namespace Framework.Core.Properties
 
 
 		/// <summary>
-		/// Any source type other than Xml or Registry leaves propertyTree null, and later lookups
+		/// Any source type other than XMLDocument or Registry leaves propertyTree null, and later lookups
 		/// then fail on it.
 		/// </summary>
 		public DefaultProperties(PropertySourceType propertySourceType,string path,string rootNodeName)
 		{
-			if(propertySourceType == PropertySourceType.Xml)
+			if(propertySourceType == PropertySourceType.XMLDocument)
 			{
 				// A relative path is resolved against the current directory by XmlPropertyTree.
 				if(path==null || path.Length==0) path=DEFAULT_XML_FILE_PATH;

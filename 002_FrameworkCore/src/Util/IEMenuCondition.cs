@@ -13,6 +13,7 @@ namespace Framework.Core.Util
 		Control = 0x04,			//To test if the current Object is a Control
 		Form = 0x08,			//To test if the current Object is a Form
 		SelectedText = 0x10,	//To test if the current object has selected textes
-		Anchor  = 0x20			//To test the current selected text corresponding to an anchor path
+		Anchor  = 0x20,			//To test the current selected text corresponding to an anchor path
+		OnLinkSelected = Anchor	//The current selection is a link
 	};
 }

@@ -6,16 +6,15 @@ namespace Framework.Core.Util
 	public class MathUtil
 	{
 		/// <summary>
-		/// Truncates toward zero: 1 of 3 gives "33%". A divisor of zero or less counts as 1.
+		/// Truncates toward zero: 1 of 3 gives "33%", and more than the whole gives "100%". A
+		/// divisor of zero or less counts as 1.
 		/// </summary>
 		public static  string CalcPercent(int dividend, int divisor)
 		{
-			if (dividend > 100)
-				dividend =100;
 			if ( divisor <= 0 )
 				divisor = 1 ;
 
-			return (dividend *100 /divisor).ToString() + "%";
+			return System.Math.Min(dividend *100 /divisor, 100).ToString() + "%";
 		}		
 		
 		// 100 -> 100

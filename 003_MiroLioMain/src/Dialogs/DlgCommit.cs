@@ -59,20 +59,20 @@ namespace MiroLio.Main.Dialogs
 			// flag, 2 the apply-to-all flag.
 			commitEntries[0] = new InputEntry(
 				RES_COMMENT,
-				InputEntryType.Memo,
+				InputEntryType.TEXTAREA,
 				new string[]{},
 				false,
 				new Size(400, 60));
 
 			commitEntries[1] = new InputEntry(
 				RES_RECURSIVE,
-				InputEntryType.CheckBox,
+				InputEntryType.CHECKBOX,
 				new string[]{RES_RECURSIVE},
 				true,
 				new Size(250, 20));
 			commitEntries[2] = new InputEntry(
 				RES_APPLY_COMMENT_TO_ALL,
-				InputEntryType.CheckBox,
+				InputEntryType.CHECKBOX,
 				new string[]{RES_APPLY_COMMENT_TO_ALL},
 				true,
 				new Size(250, 20));

@@ -8,7 +8,6 @@ using Framework.Core.Services.Resources;
 using Framework.Core.Logger;
 using Framework.Core.Util;
 
-using MiroLio.Main.Model;
 using MiroLio.Main.Views;
 using MiroLio.Main.Util;
 using MiroLio.Main.Server;

@@ -77,7 +77,7 @@ namespace MiroLio.Main.Dialogs
 			for(int i=0; i<versions.Length; i++)
 				choices[i+1] = versions[i];
 
-			InputEntry ie = new InputEntry(RES_VERSION_CHOOSE, InputEntryType.ComboBox, choices, true, new Size(80, 0));
+			InputEntry ie = new InputEntry(RES_VERSION_CHOOSE, InputEntryType.COMBOBOX, choices, true, new Size(80, 0));
 			object dlgResult = null;
 			dlgResult = DlgMultiInputBox.Show(message, RES_VERSION_CHOOSE_TITLE, ie);
 

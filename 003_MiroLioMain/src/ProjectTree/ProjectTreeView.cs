@@ -10,7 +10,6 @@ using Framework.Controls.ExTreeView.CategoryTree;
 using Framework.Core.GUI;
 using Framework.Core.Services;
 using Framework.Data.Persistence;
-using MiroLio.Main.PopUpMenu;
 using MiroLio.Main.Server;
 using MiroLio.Main.Views;
 
@@ -124,11 +123,11 @@ namespace MiroLio.Main.ProjectTree
             // their tree path.
             if (currentFolder is ProjectNode)
             {
-                StatusService.DefaultStatusService.Instance.SetMessage(currentFolder.UserData.ContextPath);
+                Framework.Core.Services.StatusService.DefaultStatusService.Instance.SetMessage(currentFolder.UserData.ContextPath);
             }
             else
             {
-                StatusService.DefaultStatusService.Instance.SetMessage(currentFolder.GetTreePath());
+                Framework.Core.Services.StatusService.DefaultStatusService.Instance.SetMessage(currentFolder.GetTreePath());
             }
         }
 
@@ -144,7 +143,7 @@ namespace MiroLio.Main.ProjectTree
             }
             if (e.Button == MouseButtons.Right)
             {
-                ContextMenu menu = MenuService.MenuService.Instance.GetContextMenu(SelectedNode.GetType());
+                ContextMenu menu = Framework.Core.Services.MenuService.MenuService.Instance.GetContextMenu(SelectedNode.GetType());
                 menu.Show(this, new Point(e.X, e.Y));
             }
         }

@@ -26,6 +26,12 @@ namespace MiroLio.Main.Resource
         public const string ICON_UPDATE = "MiroLio.Main.Resource.Update";
         public const string ICON_COMMIT = "MiroLio.Main.Resource.Commit";
         public const string ICON_COMPARE = "MiroLio.Main.Resource.Compare";
+        /// <summary>
+        /// Property keys under which the main window's state, size and location are saved.
+        /// </summary>
+        public readonly string PROPERTY_COMMON_WINDOW_STATE = "Common.Window.State";
+        public readonly string PROPERTY_COMMON_WINDOW_SIZE = "Common.Window.Size";
+        public readonly string PROPERTY_COMMON_WINDOW_LOCATION = "Common.Window.Location";
         private static MiroLioResource menuService = null;
 
         private MiroLioResource()

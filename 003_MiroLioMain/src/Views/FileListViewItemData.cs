@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Framework.Core.Logger;
 using Framework.Core.Util;
 using Framework.Data;
-using Framework.Data.Entity;
 using MiroLio.Main.ProjectTree;
 using MiroLio.Main.Server;
 

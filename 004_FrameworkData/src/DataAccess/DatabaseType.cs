@@ -4,6 +4,7 @@ namespace Framework.Data.DataAccess
 	{
 		SQLServer,
 		Oracle,
-		OleDBSupported
+		OleDBSupported,
+		PostgreSQL
 	}
 }

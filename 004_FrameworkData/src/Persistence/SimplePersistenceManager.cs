@@ -70,6 +70,14 @@ namespace Framework.Data.Persistence
 			}
 		}
 
+		/// <summary>
+		/// The key is given as an entity holding its values.
+		/// </summary>
+		public IPersistenceEntity FindObjectByPrimaryKey( object PK )
+		{
+			return FindObjectByPrimaryKey( (IPersistenceEntity)PK );
+		}
+
 		public IPersistenceEntity FindObjectByPrimaryKey( IPersistenceEntity pe )
 		{
 			string sql = SqlMaker.Instance.GenerateSelectByPKSql( pe );
@@ -77,7 +85,7 @@ namespace Framework.Data.Persistence
 				throw new ArgumentNullException("Empty SQL statement specified to be executed");
 
 			IDataReader reader = null;
-			Hashtable columnIndex = new Hashtable();
+			Hashtable columnIndex = new Hashtable( StringComparer.OrdinalIgnoreCase );
 			this.dataAccess.Open();
 			if ( this.transaction == null )
 				this.transaction = this.dataAccess.BeginTransaction();
@@ -191,7 +199,7 @@ namespace Framework.Data.Persistence
 
 			IDataReader reader = null;
 			ArrayList returnObjects = new ArrayList();
-			Hashtable columnIndex = new Hashtable();
+			Hashtable columnIndex = new Hashtable( StringComparer.OrdinalIgnoreCase );
 			this.dataAccess.Open();
 			if ( this.transaction == null )
 				this.transaction = this.dataAccess.BeginTransaction();
@@ -207,7 +215,7 @@ namespace Framework.Data.Persistence
 			}
 
 			IPersistenceEntity refObject = (IPersistenceEntity)Activator.CreateInstance( returnEntityType );
-			PropertyInfo[] refProperties = AttributeUtil.GetPropertiesByAttributeType( refObject.GetType(), returnEntityType );
+			PropertyInfo[] refProperties = returnEntityType.GetProperties();
 
 			IPersistenceEntity objPE;			
 			int nIndex = 0;
@@ -259,7 +267,8 @@ namespace Framework.Data.Persistence
 			PropertyInfo pi = AttributeUtil.GetPropertyByAttributeType( pe.GetType(), typeof( IncreasePKAttribute ) );
 			if ( pi != null ) 
 			{
-				TableAttribute ta = (TableAttribute)Attribute.GetCustomAttribute( pe.GetType(), typeof( TableAttribute ) );
+				// the IDs come from the table of the class declaring the key, so a project and a folder never share one
+				TableAttribute ta = (TableAttribute)Attribute.GetCustomAttribute( pi.DeclaringType, typeof( TableAttribute ) );
 				long newID = this.GetNewID( ta.TableName );
 				LogManager.Instance.GetLogger().Info( this, "New ID which retrieved from DB : " + newID );
 				pi.SetValue( pe, newID, null );

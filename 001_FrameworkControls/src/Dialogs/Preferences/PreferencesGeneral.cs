@@ -1,23 +1,34 @@
-using Framework.Controls.Dialogs.Preferences;
+using Framework.Core.Util;
 
-namespace Framework.Controls.Dialogs.preferences {
-	public class PreferencesGeneral:PreferencesBase	{
-		private bool hideWhenX = false;
+namespace Framework.Controls.Dialogs.Preferences {
+	/// <summary>
+	/// Summary description for PreferenceGeneral.
+	/// </summary>
+	public class PreferencesGeneral:PreferencesBase {
 		/// <summary>
-		/// Same key and default as the general page's own class, so both read and write one stored
-		/// value.
+		/// These keys tie the properties to stored values; changing one leaves earlier saved
+		/// settings unread.
 		/// </summary>
-		[Preference("Preferences.General.HideWhenX", false)]
-		public bool HideWhenX {set {hideWhenX = value;} get {return hideWhenX;}}
+		public const string KEY_HIDE_WHEN_X = "Preferences.General.HideWhenX";
+		public const string KEY_MAXIMUN_WHEN_STARTUP = "Preferences.General.MaximumWhenStartup";
+		public const string KEY_CONFIRM_WHEN_QUIT = "Preferences.General.ConfirmWhenQuit";
+		private bool hideWhenX = false;
+		[Preference(KEY_HIDE_WHEN_X, false)]
+		public bool HideWhenX {get {return hideWhenX;} set {hideWhenX = value;}}
 		
 		private bool maximumWhenStartup = true;
-		[Preference("Preferences.General.MaximumWhenStartup", true)]
-		public bool MaximumWhenStartup{set {maximumWhenStartup = value;} get {return maximumWhenStartup;}}
-		
-		public PreferencesGeneral() {}
-		
-		public override void Load()	{	base.Load();	}
-		public override void Save()	{	base.Save();	}
+		[Preference(KEY_MAXIMUN_WHEN_STARTUP, true)]
+		public bool MaximumWhenStartup {get {return maximumWhenStartup;} set {maximumWhenStartup = value;}}
 			
+		/// <summary>
+		/// The field starts true to match its attribute default, so a fresh object equals a reset
+		/// one.
+		/// </summary>
+		private bool confirmWhenQuit = true;
+		[Preference(KEY_CONFIRM_WHEN_QUIT, true)]
+		public bool ConfirmWhenQuit {get {return confirmWhenQuit;} set {confirmWhenQuit = value;}}
+			
+		public PreferencesGeneral()	{
+		}
 	}
 }

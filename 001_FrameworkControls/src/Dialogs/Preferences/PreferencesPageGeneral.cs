@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Framework.Core.Services.Resources;
 using Framework.Controls.Dialogs.Preferences;
-using Framework.Controls.Dialogs.preferences;
 
 namespace Framework.Controls.Dialogs.Preferences {
 	/// <summary>

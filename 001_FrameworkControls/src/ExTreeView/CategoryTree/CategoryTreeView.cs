@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 
 using Framework.Core.Services.FileService;
-using Framework.Core.Util.SysInfo;
 
 namespace Framework.Controls.ExTreeView.CategoryTree
 {

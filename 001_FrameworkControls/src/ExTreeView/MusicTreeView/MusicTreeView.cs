@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 
 using Framework.Core.Services.FileService;
-using Framework.Core.Util.SysInfo;
 using Framework.Data.Persistence;
 
 namespace Framework.Controls.ExTreeView.MusicTreeView

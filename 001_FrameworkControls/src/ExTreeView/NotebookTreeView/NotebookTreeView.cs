@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 
 using Framework.Core.Services.ImageService;
-using Framework.Core.Util.SysInfo;
 using Framework.Controls;
 using Framework.Data.Persistence;
 

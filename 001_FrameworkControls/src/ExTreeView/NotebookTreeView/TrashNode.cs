@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using Framework.Core.Services.FileService;
-using Framework.Core.Util.SysInfo;
 using Framework.Controls;
 
 namespace Framework.Controls.ExTreeView.NotebookTreeView

@@ -204,6 +204,15 @@ namespace Framework.Core.Services.ImageService {
 			}
 		}
 
+		/// <summary>
+		/// Drops every registered icon.
+		/// </summary>
+		public override void UnloadService() {
+			foreach (ImageList images in iconListMap.Values)
+				images.Images.Clear();
+			keyIndexMapping.Clear();
+		}
+
 		public int GetIconIndex(string key) {
 			return GetIconIndex(key, IconSize.Icon32);
 		}

@@ -8,6 +8,10 @@ namespace Framework.Core.Services.ImageService
 		Icon16 = 16,
 		Icon32 = 32,
 		Icon48 = 48,
-		Icon64 = 64
+		Icon64 = 64,
+		/// <summary>
+		/// The size of tree node icons.
+		/// </summary>
+		NodeSmall = Icon16
 	}
 }

@@ -43,6 +43,21 @@ namespace Framework.Core.Services.ImageService
 			}
 		}
 
+		/// <summary>
+		/// Bitmaps are added by their users, so there is nothing to load.
+		/// </summary>
+		public override void InitializeService()
+		{
+		}
+
+		/// <summary>
+		/// Drops every added bitmap.
+		/// </summary>
+		public override void UnloadService()
+		{
+			bitmapList.Clear();
+		}
+
 		public Bitmap GetBitmap(string key)
 		{
 			// Returns null for a key never added.

@@ -132,7 +132,7 @@ namespace Framework.Core.Services.MenuService
 			MapCommands();
 		}
 
-		protected void InitSubMenuItems(Menu menu, MenuItem[] subMenus) {			
+		protected void InitSubMenuItems(Menu menu, params MenuItem[] subMenus) {			
 			// Clears first, so calling this again replaces the children instead of adding them
 			// twice.
 			menu.MenuItems.Clear();

@@ -1,3 +1,5 @@
+using System.Collections;
+using System.Collections.Specialized;
 using Framework.Core.Properties;
 
 namespace Framework.Core.Services.Resources
@@ -19,6 +21,17 @@ namespace Framework.Core.Services.Resources
             // A missing key yields an empty string, not null, so ResourceService returns that
             // instead of the caller's default.
             return properties.GetProperty(key, "");
+		}
+
+		/// <summary>
+		/// The strings stored directly under the root node.
+		/// </summary>
+		public StringDictionary LoadResources ()
+		{
+			StringDictionary resources = new StringDictionary();
+			foreach (DictionaryEntry entry in properties.PropertyTree.GetProperties())
+				resources[entry.Key.ToString()] = (string) entry.Value;
+			return resources;
 		}
 	}
 }

@@ -27,7 +27,8 @@ namespace MiroLio.Main.Commands.FileCommands
                 //
                 // Get project name from user
                 //
-                projectName = DlgSingleInputBox.Show(StringResource.Instance.CREATE_PROJECT_DIALOG_MSG, StringResource.Instance.CREATE_PROJECT_DIALOG_TITLE);
+                projectName = DlgMultiInputBox.Show(StringResource.Instance.CREATE_PROJECT_DIALOG_MSG, StringResource.Instance.CREATE_PROJECT_DIALOG_TITLE,
+                    new InputEntry(StringResource.Instance.CREATE_PROJECT_DIALOG_TITLE, InputEntryType.TEXTBOX, new object[0], true, new System.Drawing.Size(240, 0))).ToString();
 
                 //
                 // Add project to project root folder

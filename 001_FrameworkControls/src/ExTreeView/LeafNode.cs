@@ -1,0 +1,16 @@
+using Framework.Controls.ExTreeView.NotebookTreeView;
+
+namespace Framework.Controls.ExTreeView
+{
+	/// <summary>
+	/// A node holding a note, shown with the note's name.
+	/// </summary>
+	public class LeafNode : AbstractTreeNode
+	{
+		public LeafNode(Note note)
+		{
+			UserData = note;
+			Text = note.Name;
+		}
+	}
+}
