@@ -110,6 +110,7 @@ namespace Framework.Controls.Dialogs
 				dlgMultiInputBox.Reform();
 			}
 			// Null after Cancel or the close box; otherwise there is one value per entry.
+			dlgMultiInputBox.resultOK = false;
 			dlgMultiInputBox.resultList = null;
 			dlgMultiInputBox.ShowDialog();
 			return dlgMultiInputBox.resultList;

@@ -76,9 +76,8 @@ namespace Framework.Core.Properties
 		}
 		public void SetProperty(string key, string value)    
 		{
-			// Add throws if the key already exists, so an existing value cannot be overwritten
-			// this way.
-			propertiesList.Add(key,value);
+			// An existing value is replaced.
+			propertiesList[key] = value;
 		}
 		public IPropertyFolder[] GetSubFolders()
 		{

@@ -9,9 +9,9 @@ namespace Framework.Core.Properties
 	{
 		public RegPropertyTree(string softwareName):base()
 		{
-			// Opens software under HKEY_USERS with write access; a missing "software" key there
-			// makes the next line throw.
-			RegistryKey _software = Registry.Users.OpenSubKey("software",true);
+			// Opens software under HKEY_CURRENT_USER with write access, as SReg does, creating it
+			// where it is missing.
+			RegistryKey _software = Registry.CurrentUser.CreateSubKey("software");
 			RegistryKey _folder =  _software.OpenSubKey(softwareName,true);
 			// The application's key is created on first use.
 			if (_folder == null)

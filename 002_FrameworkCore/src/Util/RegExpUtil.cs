@@ -25,7 +25,7 @@ namespace Framework.Core.Util
 
 			// The backslash comes first, so the backslashes added for later characters are not
 			// escaped again: "a.b" becomes "a\.b".
-			string needEscapeChars = @"\{}()[].*+-|$^";
+			string needEscapeChars = @"\{}()[].*+?-|$^";
 
 			for (int i=0; i <= needEscapeChars.Length - 1 ; i ++)
 			{

@@ -34,8 +34,11 @@ namespace Framework.Core.Services.FileService
 		/// <returns>file path</returns>
 		public string[] GetFilesByExtensions(string directory,string[] extensions)
 		{
-		// Every extension in the list is reported under the same search pattern.
-		return Directory.GetFileSystemEntries(directory,"*.mp3");
+		// An extension may be given as "mp3", ".mp3" or "*.mp3".
+		System.Collections.ArrayList files = new System.Collections.ArrayList();
+		foreach(string extension in extensions)
+			files.AddRange(Directory.GetFiles(directory, "*." + extension.TrimStart('*', '.')));
+		return (string[])files.ToArray(typeof(string));
 		}
 
 		/// <summary>
@@ -81,14 +84,14 @@ namespace Framework.Core.Services.FileService
 		/// <param name="path">full file path</param>
 		/// <param name="nameType">result name case type</param>
 		/// <returns>result name</returns>
-		public string GetFileName(string path,string nameType)
+		public string GetFileName(string path,int nameType)
 		{
 			String[] strBuf = path.Split(Path.DirectorySeparatorChar);
-			// nameType is a string while the constants are ints, so these Equals checks never
-			// match and the method always returns String.Empty.
-			if(nameType.Equals(FILE_NAME_TYPE_FULL)) 
+			// nameType is FILE_NAME_TYPE_FULL or FILE_NAME_TYPE_WITHOUT_EXTENSION; any other value
+			// gives String.Empty.
+			if(nameType == FILE_NAME_TYPE_FULL) 
 				return strBuf[strBuf.Length-1];
-			else if(nameType.Equals(FILE_NAME_TYPE_WITHOUT_EXTENSION)) 
+			else if(nameType == FILE_NAME_TYPE_WITHOUT_EXTENSION) 
 				return strBuf[strBuf.Length-1].Split('.')[0];
 			else
 				return String.Empty;

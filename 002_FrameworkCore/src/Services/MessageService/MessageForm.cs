@@ -550,6 +550,8 @@ namespace Framework.Core.Services.MessageService
 
 			StretchForm(this.showedButtonArray);
 			
+			// Closing with the title bar's X answers Cancel, not the previous dialog's answer.
+			this.dialogResult = ExDialogResult.Cancel;
 			this.ShowDialog();
 
 			return this.dialogResult;

@@ -224,8 +224,8 @@ namespace Framework.Core.Services.MessageService
         }
 
         /// <summary>
-        /// Both flags follow the answer. Only Yes to All returns true, so a plain Yes gives false,
-        /// like No or Cancel.
+        /// Both flags follow the answer. Yes and Yes to All return true; No, No to All and Cancel
+        /// return false.
         /// </summary>
         public bool AskQuestionYesNoToAll(string question)
         {
@@ -236,7 +236,7 @@ namespace Framework.Core.Services.MessageService
             isYesToAll = (result == ExDialogResult.YesToAll);
             isNoToAll = (result == ExDialogResult.NoToAll);
 
-            return (result == ExDialogResult.YesToAll);
+            return (result == ExDialogResult.Yes || result == ExDialogResult.YesToAll);
         }
 
         /// <summary>
