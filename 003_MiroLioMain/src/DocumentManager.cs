@@ -74,10 +74,13 @@ namespace MiroLio.Main
 						fileLivid.Entity = peDoc;
 
 						// The comparison is by timestamp only: an older local write time means the
-						// library holds newer content, and exactly equal times count as in sync.
-						if(fileInfo.LastWriteTime < peDoc.UpdateTime)
+						// library holds newer content, and times equal to the second, as the
+						// library keeps them, count as in sync.
+						DateTime localTime = fileInfo.LastWriteTime.AddTicks(-(fileInfo.LastWriteTime.Ticks % TimeSpan.TicksPerSecond));
+						DateTime libTime = peDoc.UpdateTime.AddTicks(-(peDoc.UpdateTime.Ticks % TimeSpan.TicksPerSecond));
+						if(localTime < libTime)
 							fileLivid.SyncState = SyncState.BothExistLocalLow;
-						else if(fileInfo.LastWriteTime > peDoc.UpdateTime)
+						else if(localTime > libTime)
 							fileLivid.SyncState = SyncState.BothExistLocalHigh;
 						else
 							fileLivid.SyncState = SyncState.BothExistAndEqual;

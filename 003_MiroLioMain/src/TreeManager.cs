@@ -51,10 +51,6 @@ namespace MiroLio.Main
 
 			PEFolder peFolder = rootFolderNode.UserData.Entity;
 
-			// As user sometimes may expand a project node, it is neccessary to check root folderr node
-			if (rootFolderNode.Nodes == null || rootFolderNode.Nodes.Count == 0)
-				return;
-
 			ArrayList foundNodes = new ArrayList();
 			
 			// Query all the sub folders of this library folder, folder ID = 0 means new folder.

@@ -101,6 +101,27 @@ namespace MiroLio.Tests
 			return result;
 		}
 
+		/// <summary>
+		/// Runs the command the menu and the toolbar run.
+		/// </summary>
+		public static void Command(Type type, params object[] args)
+		{
+			Assert.NotNull(MainForm);
+			Run(delegate { Framework.Core.Command.CommandManager.Instance.GetCommand(type, args).Run(); });
+		}
+
+		/// <summary>
+		/// A new empty folder for one test.
+		/// </summary>
+		public static string NewDir(string name)
+		{
+			string dir = Path.Combine(WorkDir, name);
+			if (Directory.Exists(dir))
+				Directory.Delete(dir, true);
+			Directory.CreateDirectory(dir);
+			return dir;
+		}
+
 		#region Dialogs
 		public static void Answer(params Action<Form>[] dialogAnswers)
 		{
@@ -139,6 +160,22 @@ namespace MiroLio.Tests
 			{
 				FirstTextBox(form).Text = text;
 				((Button) Find(form, buttonName)).PerformClick();
+			};
+		}
+
+		/// <summary>
+		/// Chooses the folder in a folder browser dialog and answers OK.
+		/// </summary>
+		public static Action<Form> ChooseFolder(string path)
+		{
+			return delegate(Form form)
+			{
+				FolderBrowserDialog dialog = (FolderBrowserDialog) typeof(CommonDialog).Assembly
+					.GetType("System.Windows.Forms.CommonDialog+DialogForm")
+					.GetField("owner", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+					.GetValue(form);
+				dialog.SelectedPath = path;
+				form.DialogResult = DialogResult.OK;
 			};
 		}
 

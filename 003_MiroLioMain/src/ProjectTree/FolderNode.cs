@@ -430,8 +430,9 @@ namespace MiroLio.Main.ProjectTree
 
 		private string GetDirPath()
 		{
-			// Cached on first use, so a later change to either ContextPath is not picked up.
-			if( dirPath ==  null || dirPath == string.Empty )
+			// Built on every call, so it follows a new working folder of the project; a project
+			// node sets dirPath to its working folder itself.
+			if( !(this is ProjectNode) )
 				dirPath = this.projectNode.UserData.ContextPath + Constants.PATH_SEPERATOR + this.UserData.ContextPath;
 			return dirPath;
 		}
