@@ -215,9 +215,12 @@ namespace MiroLio.Main
 			// Try to get parent ID of the file livid
 			LogManager.Instance.GetLogger().Debug(this, "Commit with comment: " + fileLivid.Comment);
 			// The entity and its content are refreshed from disk right before the switch, so the
-			// upload sends what the file holds now.
-			fileLivid.UpdateEntity();
-			fileLivid.ReadOutFileContentToEntity();			
+			// upload sends what the file holds now; a library-only document has no file to read.
+			if(fileLivid.SyncState != SyncState.LibOnly)
+			{
+				fileLivid.UpdateEntity();
+				fileLivid.ReadOutFileContentToEntity();
+			}
 			PEDoc peDoc = fileLivid.Entity;
 			PEDocVersion version = fileLivid.DocVersionEntity;
 
@@ -234,9 +237,7 @@ namespace MiroLio.Main
 					{
 						if(MessageService.Instance.AskQuestion(CONFIRM_COMMIT_DELETE))
 						{
-							// A lib-only item was created with no local file, so FileInfo is null
-							// on this path and in the logging of the cases below.
-							LogManager.Instance.GetLogger().Debug(this, "Delete document '" + fileLivid.FileInfo.Name + "' from library");
+							LogManager.Instance.GetLogger().Debug(this, "Delete document '" + fileLivid.Name + "' from library");
 							LibServer.Instance.SetDocDeletedStatus(peDoc, version, true);					
 						}
 					}
@@ -250,6 +251,8 @@ namespace MiroLio.Main
 
 					if(MessageService.Instance.IsYesToAll || MessageService.Instance.AskQuestionYesNoToAll(CONFIRM_COMMIT_OVERRIDE))
 					{								
+						// The local copy becomes the version after the library's.
+						peDoc.Version2 = version.Version2 = peDoc.Version2 + 1;
 						if(LibServer.Instance.UpdateDocToLib(peDoc, version))
 							fileLivid.SyncState = SyncState.BothExistAndEqual;
 					}

@@ -179,6 +179,32 @@ namespace MiroLio.Tests
 			};
 		}
 
+		/// <summary>
+		/// Answers the commit dialog: the comment, Recursive and apply to all.
+		/// </summary>
+		public static Action<Form> CommitWith(string comment, bool recursive, bool applyToAll)
+		{
+			return delegate(Form form)
+			{
+				FirstTextBox(form).Text = comment;
+				List<CheckBox> boxes = new List<CheckBox>();
+				Collect(form, boxes);
+				boxes[0].Checked = recursive;
+				boxes[1].Checked = applyToAll;
+				((Button) Find(form, "btnOK")).PerformClick();
+			};
+		}
+
+		private static void Collect(Control parent, List<CheckBox> boxes)
+		{
+			foreach (Control child in parent.Controls)
+			{
+				if (child is CheckBox)
+					boxes.Add((CheckBox) child);
+				Collect(child, boxes);
+			}
+		}
+
 		public static Action<Form> CloseBox()
 		{
 			return delegate(Form form) { form.Close(); };

@@ -269,8 +269,7 @@ namespace MiroLio.Main.Server
             paramTable.Add(PEDoc.COLUMN_NAME_IS_DELETED, isDelete);
 
             Hashtable condHash = new Hashtable();
-            // The Name column is matched against the folder's id.
-            condHash.Add(PEDoc.COL_NAME_NAME, peFolder.ID);
+            condHash.Add(PEFolder.COL_NAME_ID, peFolder.ID);
 
             Hashtable parentConTable = new Hashtable();
             parentConTable.Add(PEDoc.COL_NAME_PARENT_ID, peFolder.ID);

@@ -35,6 +35,8 @@ namespace MiroLio.Main.Commands.FileCommands
         public override void Run()
         {
             MiroLioLogger.DebugMethod(this, "Run");
+            // Yes or No to all answers the override questions of this run only.
+            MessageService.Instance.IsYesToAll = MessageService.Instance.IsNoToAll = false;
             // The tree pad is fetched even when the file list is active, because the file branch
             // refreshes its current folder afterwards.
             ProjectTreeView projectView = (ProjectTreeView)Workbench.Instance.GetPad(typeof(ProjectTreeView));
