@@ -205,6 +205,34 @@ namespace MiroLio.Tests
 			}
 		}
 
+		/// <summary>
+		/// Selects the row whose first text column holds text in the dialog's list, then clicks
+		/// the button.
+		/// </summary>
+		public static Action<Form> Pick(string text, string buttonName)
+		{
+			return delegate(Form form)
+			{
+				ListView list = (ListView) FindType(form, typeof(ListView));
+				foreach (ListViewItem item in list.Items)
+					item.Selected = item.SubItems[1].Text == text;
+				((Button) Find(form, buttonName)).PerformClick();
+			};
+		}
+
+		public static Control FindType(Control parent, Type type)
+		{
+			foreach (Control child in parent.Controls)
+			{
+				if (type.IsInstanceOfType(child))
+					return child;
+				Control found = FindType(child, type);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
 		public static Action<Form> CloseBox()
 		{
 			return delegate(Form form) { form.Close(); };

@@ -183,10 +183,11 @@ namespace MiroLio.Main.Dialogs
 		/// </summary>
 		public string Show()
 		{
+			// Nothing is chosen until OK is clicked, so closing the dialog otherwise cancels.
+			version = string.Empty;
+			isUserCanceled = true;
 			ShowDialog();
 
-			// version keeps its value from the previous OK if the dialog was cancelled; check
-			// IsUserCanceled first.
 			return version;
 		}
 		/// <summary>

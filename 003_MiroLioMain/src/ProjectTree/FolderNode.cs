@@ -428,7 +428,7 @@ namespace MiroLio.Main.ProjectTree
 				return this.Parent.GetTreePath() + Constants.PATH_SEPERATOR + ((FolderData)userData).Name;
 		}
 
-		private string GetDirPath()
+		public string GetDirPath()
 		{
 			// Built on every call, so it follows a new working folder of the project; a project
 			// node sets dirPath to its working folder itself.

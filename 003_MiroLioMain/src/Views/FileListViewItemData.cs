@@ -289,13 +289,12 @@ namespace MiroLio.Main.Views
 		
 		public string GetFilePath()
 		{
-			// A library-only document has no local file, so its path is built under the context
-			// path of the current project node.
+			// A library-only document has no local file, so its path is built in the directory of
+			// the current folder node.
 			if (SyncState == SyncState.LibOnly)
 			{
 				ProjectTreeView ptv = (ProjectTreeView)Framework.Core.GUI.Workbench.Instance.GetPad(typeof(ProjectTreeView));
-				string projParentPath = ptv.CurrentFolder.GetTreePath();
-				projParentPath = ptv.CurrentFolder.ProjectNode.UserData.ContextPath;
+				string projParentPath = ptv.CurrentFolder.GetDirPath();
 				return projParentPath + System.IO.Path.DirectorySeparatorChar + peDoc.Name + peDoc.Type;
 			}
 			else
