@@ -51,7 +51,7 @@ CREATE TABLE DocumentAll (
 	Content text,
 	ContentBinary bytea,
 	CreateTime timestamp,
-	PRIMARY KEY (Name, Type, ParentID, Version1, Version2)
+	PRIMARY KEY (Name, Type, ParentID, IsDeleted, Version1, Version2)
 );
 
 CREATE TABLE Sys_New_ID (

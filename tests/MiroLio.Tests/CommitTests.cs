@@ -20,6 +20,7 @@ namespace MiroLio.Tests
 		{
 			Gui.Run(delegate
 			{
+				ProjectTests.FileList.BringPadToFront();
 				foreach (ExListViewItem item in ProjectTests.FileList.Items)
 					item.Selected = Array.IndexOf(names, item.SubItems[1].Text) >= 0;
 				ProjectTests.FileList.Focus();

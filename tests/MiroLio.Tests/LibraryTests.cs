@@ -132,7 +132,7 @@ namespace MiroLio.Tests
 				Assert.Equal("renamed", LibServer.Instance.GetProject("Lib update").Folders[0].Name);
 
 				PEDocVersion version;
-				PEDoc doc = NewDoc(folder, "gone", ".txt", out version);
+				PEDoc doc = NewDoc(folder, "libgone", ".txt", out version);
 				Assert.True(LibServer.Instance.AddDocToLib(doc, version));
 				// a folder holding a live document is not deleted
 				Assert.Throws<LibServerException>(() => LibServer.Instance.DeleteFolder(folder));
@@ -140,13 +140,13 @@ namespace MiroLio.Tests
 				// by column tables: the document goes to the recycle bin
 				doc.FolderPath = "/Lib update/renamed";
 				Assert.True(LibServer.Instance.SetDocDeletedStatus(doc, version, true));
-				Assert.Contains(Array.ConvertAll(LibServer.Instance.GetDeletedDocs(), d => d.Name), n => n == "gone");
-				Assert.Equal(true, Gui.Sql("SELECT IsDeleted FROM DocumentAll WHERE Name = 'gone'"));
+				Assert.Contains(Array.ConvertAll(LibServer.Instance.GetDeletedDocs(), d => d.Name), n => n == "libgone");
+				Assert.Equal(true, Gui.Sql("SELECT IsDeleted FROM DocumentAll WHERE Name = 'libgone'"));
 
 				// with its children: the document and its versions
 				LibServer.Instance.DeleteEntityFromLib(doc);
-				Assert.Equal(0L, Gui.Sql("SELECT COUNT(*) FROM DocumentAll WHERE Name = 'gone'"));
-				Assert.Equal(0L, Gui.Sql("SELECT COUNT(*) FROM Document WHERE Name = 'gone'"));
+				Assert.Equal(0L, Gui.Sql("SELECT COUNT(*) FROM DocumentAll WHERE Name = 'libgone'"));
+				Assert.Equal(0L, Gui.Sql("SELECT COUNT(*) FROM Document WHERE Name = 'libgone'"));
 
 				// without children: the empty folder
 				LibServer.Instance.DeleteFolder(folder);

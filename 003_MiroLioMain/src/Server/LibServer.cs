@@ -171,6 +171,9 @@ namespace MiroLio.Main.Server
             Hashtable paramTable = new Hashtable();
             paramTable.Add(PEDoc.COLUMN_NAME_IS_DELETED, isDelete);
             paramTable.Add(PEDoc.COLUMN_NAME_Folder_Path, peDoc.FolderPath);
+            // A deleted document records when it went to the recycle bin.
+            if (isDelete)
+                paramTable.Add("RecycleTime", peDoc.RecycleTime = DateTime.Now);
 
             Hashtable paramTable2 = new Hashtable();
             paramTable2.Add("IsDeleted", isDelete);
@@ -183,9 +186,9 @@ namespace MiroLio.Main.Server
             try
             {
                 peDoc.IsDeleted = isDelete;
-                // If a stored row with the same key already exists it is removed before the
-                // update; when restoring, the user must confirm first, and declining returns false
-                // with nothing changed.
+                // If a stored row with the same key already exists it is removed with its own
+                // versions before the update; when restoring, the user must confirm first, and
+                // declining returns false with nothing changed.
                 if (IsDocExist(peDoc))
                 {
                     if (!isDelete && !MessageService.Instance.AskQuestion(confirmMsg)) return false;

@@ -86,6 +86,7 @@ namespace MiroLio.Main.Server
         /// IsDeleted is part of the key, so a deleted row and a live row with the same name can
         /// exist side by side.
         /// </summary>
+        [OneToManyAttribute("IsDeleted", typeof(PEDocVersion), "IsDeleted")]
         [PK("IsDeleted")]
         public bool IsDeleted
         {

@@ -21,6 +21,7 @@ namespace MiroLio.Main.Server
 		private int version1;
         private int version2;
         private long parentID;
+        private bool isDeleted = false;
         private long length;
         private string type = string.Empty;
 		private string author = string.Empty;
@@ -67,6 +68,17 @@ namespace MiroLio.Main.Server
         /// <summary>
         /// Version1 and Version2 are the major and minor numbers; "2.3" becomes 2 and 3.
         /// </summary>
+        /// <summary>
+        /// A document's versions share its deleted flag, so a recycled document and a live one of
+        /// the same name keep their versions apart.
+        /// </summary>
+        [ManyToOne("IsDeleted", "Document", "IsDeleted"), PK("IsDeleted")]
+        public bool IsDeleted
+        {
+            get { return isDeleted; }
+            set { isDeleted = value; }
+        }
+
         [PK("Version1")]
         public int Version1
         {
