@@ -247,9 +247,10 @@ namespace Framework.Controls.TextView
 		{
 			base.OnMouseWheel (e);
 			
-			// Wheel delta (usually 120 per notch) is added in pixels without clamping to the bar
-			// range.
-			vScrollBar.Value = vScrollBar.Value + e.Delta;
+			// Turning the wheel down (a negative delta, usually 120 per notch) scrolls down, in
+			// pixels, kept within the bar's range.
+			int maxValue = Math.Max(vScrollBar.Minimum, vScrollBar.Maximum - vScrollBar.LargeChange + 1);
+			vScrollBar.Value = Math.Max(vScrollBar.Minimum, Math.Min(maxValue, vScrollBar.Value - e.Delta));
 
 		}
 		protected override void OnDocumentChanged(object sender, EventArgs e)

@@ -39,6 +39,7 @@ namespace MiroLio.Main.Views
 				label.TextAlign = ContentAlignment.MiddleLeft;
 			}
 			syncPanel.Init();
+			leftView.Text = rightView.Text = string.Empty;
 			leftView.VScrollBar.ValueChanged += new EventHandler(ScrollBar_ValueChanged);
 			rightView.VScrollBar.ValueChanged += new EventHandler(ScrollBar_ValueChanged);
 			Controls.AddRange(new Control[] { lblLeft, lblRight, leftView, syncPanel, rightView });
