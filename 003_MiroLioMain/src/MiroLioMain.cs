@@ -224,9 +224,8 @@ namespace MiroLio.Main
 
 			propertyPath = "Preferences.Fonts" + 
 				DefaultProperties.PROPERTY_PATH_SEPERATOR +
-				"Project Tree";
+				"File List";
 
-			// The file list uses the project tree font setting, not a font setting of its own.
 			String listFont = PropertyService.Instance.GetProperty(propertyPath).ToString();
 
 			propertyPath = "Preferences.Fonts" + 

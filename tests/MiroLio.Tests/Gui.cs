@@ -6,8 +6,10 @@ using System.Windows.Forms;
 using Framework.Data.DataAccess;
 using MiroLio.Main;
 using Xunit;
+using Xunit.Abstractions;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: TestCollectionOrderer("MiroLio.Tests.ExitLastOrderer", "MiroLio.Tests")]
 
 namespace MiroLio.Tests
 {
@@ -311,5 +313,18 @@ namespace MiroLio.Tests
 			}
 		}
 		#endregion
+	}
+
+	/// <summary>
+	/// Runs ExitTests, which closes the shared main window, after every other test class.
+	/// </summary>
+	public class ExitLastOrderer : ITestCollectionOrderer
+	{
+		public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> testCollections)
+		{
+			List<ITestCollection> ordered = new List<ITestCollection>(testCollections);
+			ordered.Sort((a, b) => a.DisplayName.Contains("ExitTests").CompareTo(b.DisplayName.Contains("ExitTests")));
+			return ordered;
+		}
 	}
 }

@@ -108,6 +108,15 @@ namespace Framework.Controls.Common
 				g.DrawString(txtTitle, Font, new SolidBrush(Color.White), clientRect);
 			}
 		}
+		/// <summary>
+		/// The border and the title fill the whole bar.
+		/// </summary>
+		protected override void OnResize(EventArgs e)
+		{
+			base.OnResize(e);
+			pointsRect = ClientRectangle;
+			clientRect = ClientRectangle;
+		}
 		protected override void OnTextChanged(EventArgs e)
 		{
 			base.OnTextChanged (e);

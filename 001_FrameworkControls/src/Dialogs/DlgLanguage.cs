@@ -207,9 +207,8 @@ namespace Framework.Controls.Dialogs
 
 		private void DlgLanguage_Load(object sender, EventArgs e)
 		{
-			object id = PropertyService.Instance.GetProperty(ResourceService.PROPERTY_UI_LANGUAGE_KEY);
 			// If no language has been saved, the LAN_USA entry is preselected.
-			if (id == null)	id = ResourceService.LAN_USA;
+			object id = PropertyService.Instance.GetProperty(ResourceService.PROPERTY_UI_LANGUAGE_KEY, ResourceService.LAN_USA);
 	
 			for (int i = 0; i < lstLanguages.Items.Count; i ++)
 			{

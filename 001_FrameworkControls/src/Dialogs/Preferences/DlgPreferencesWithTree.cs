@@ -28,6 +28,8 @@ namespace Framework.Controls.Dialogs.Preferences
 			this.treeDlgIndex.TabIndex = 0;
 			this.treeDlgIndex.AfterSelect += new TreeViewEventHandler(this.treeDlgIndex_AfterSelect);
 
+			// The pages sit on the right, beside the tree.
+			this.pnlPreferencesPages.Dock = DockStyle.Right;
 			this.pnlPreferencesPages.Width = this.pnlContent.ClientSize.Width -
 				this.treeDlgIndex.Width;
 			

@@ -64,9 +64,10 @@ namespace Framework.Controls.Dialogs.Preferences
 							Framework.Core.Logger.LogManager.Instance.GetLogger().Warning(this, "Failed to load preference setting " + preferenceAttribute.PropertyKey + " as a " +  property.PropertyType);
 						}
 						else{
-							string[] mergevalue = new String[dicProperties.Count];
+							// One value per key; a key the store lacks gives an empty value.
+							string[] mergevalue = new String[this.keys.Length];
 							for(int i = 0; i < this.keys.Length; i++)
-								mergevalue[i] = dicProperties[keys[i]].ToString();
+								mergevalue[i] = Convert.ToString(dicProperties[keys[i]]);
 
 							property.SetValue(this, mergevalue, null);
 							Framework.Core.Logger.LogManager.Instance.GetLogger().Debug(this, "Load String[] preference " + preferenceAttribute.PropertyKey + " to be String[] object:" + mergevalue);
