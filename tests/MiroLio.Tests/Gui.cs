@@ -25,7 +25,19 @@ namespace MiroLio.Tests
 		private static Queue<Action<Form>> answers = new Queue<Action<Form>>();
 		private static List<string> unexpected = new List<string>();
 
-		public static readonly string WorkDir = Path.Combine(Path.GetTempPath(), "MiroLioTests" + System.Diagnostics.Process.GetCurrentProcess().Id);
+		private static readonly string workDir = Path.Combine(Path.GetTempPath(), "MiroLioTests" + System.Diagnostics.Process.GetCurrentProcess().Id);
+
+		/// <summary>
+		/// The working folder of the program under test.
+		/// </summary>
+		public static string WorkDir
+		{
+			get
+			{
+				Run(delegate { });
+				return workDir;
+			}
+		}
 
 		/// <summary>
 		/// Starts the UI thread on first use; not in a static constructor, whose lock the new
@@ -33,9 +45,9 @@ namespace MiroLio.Tests
 		/// </summary>
 		private static void Start()
 		{
-			Directory.CreateDirectory(WorkDir);
-			File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Properties.xml"), Path.Combine(WorkDir, "Properties.xml"), true);
-			Environment.CurrentDirectory = WorkDir;
+			Directory.CreateDirectory(workDir);
+			File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Properties.xml"), Path.Combine(workDir, "Properties.xml"), true);
+			Environment.CurrentDirectory = workDir;
 			Sql("TRUNCATE Project, Folder, Document, DocumentAll, Sys_New_ID");
 
 			ManualResetEvent ready = new ManualResetEvent(false);

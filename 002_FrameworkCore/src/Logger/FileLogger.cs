@@ -18,7 +18,7 @@ namespace Framework.Core.Logger
 		public FileLogger()
 		{
 			Assembly entry = Assembly.GetEntryAssembly();
-			name = (entry == null ? "Framework" : entry.GetName().Name) + ".log";
+			name = Path.GetFullPath((entry == null ? "Framework" : entry.GetName().Name) + ".log");
 			try
 			{
 				FileStream stream = new FileStream(name, FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
@@ -33,7 +33,7 @@ namespace Framework.Core.Logger
 
 		#region ILogger
 		/// <summary>
-		/// The log file's name.
+		/// The log file's full path.
 		/// </summary>
 		public string Name
 		{
