@@ -24,6 +24,36 @@ namespace Framework.Controls
 		Color currentColor;
 		int mBorderWidth=1;
 		#endregion
+		/// <summary>
+		/// The control draws a sunken frame and the colour swatch inside it.
+		/// </summary>
+		public ColorSetter()
+		{
+			InitializeComponent();
+			penWidth = mBorderWidth;
+			pen1 = new Pen(SystemColors.ControlDark, penWidth);
+			pen2 = new Pen(SystemColors.ControlLightLight, penWidth);
+			penColor = new Pen(SystemColors.ControlText, penWidth);
+			this.Load += new EventHandler(ColorSetter_Load);
+			this.Click += new EventHandler(ColorSetter_Click);
+		}
+
+		protected override void OnResize(EventArgs e)
+		{
+			base.OnResize(e);
+			rectFull1 = new Rectangle(0, 0, Width - 1, Height - 1);
+			rectFull2 = new Rectangle(1, 1, Width - 3, Height - 3);
+			rectColor = new Rectangle(4, 4, Width - 9, Height - 9);
+			if (IsHandleCreated)
+				g = CreateGraphics();
+		}
+
+		protected override void OnHandleCreated(EventArgs e)
+		{
+			base.OnHandleCreated(e);
+			g = CreateGraphics();
+		}
+
 		#region Dispose
 		protected override void Dispose( bool disposing )
 		{

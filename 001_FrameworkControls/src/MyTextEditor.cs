@@ -21,6 +21,7 @@ namespace Framework.Controls
 		public MyTextEditor()
 		{
 			InitializeComponent();
+			this.textArea.TextChanged += new System.EventHandler(this.TextAreaTextChanged);
 		}
 		#region 控件初始化
 

@@ -84,6 +84,11 @@ namespace Framework.Controls
 			Location = new Point(60,60);
 			Size = new Size(200,100);
 			dlgSearchString = DlgSearchString.GetInstance(this);
+
+			KeyUp += new KeyEventHandler(MyTextBox_KeyUp);
+			TextChanged += new EventHandler(MyTextBox_TextChanged);
+			MouseUp += new MouseEventHandler(MyTextBox_MouseUp);
+			base.KeyPress += new KeyPressEventHandler(MyTextBox_KeyPress);
 		}
 		protected override void Dispose( bool disposing )
 		{
@@ -114,6 +119,9 @@ namespace Framework.Controls
 		/// </summary>
 		protected void OnCursorPosChanged()
 		{
+			// The position comes from user32's SendMessageA, which only Windows has.
+			if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+				return;
 			int row, column, cache;
 			int selectStart = SelectionStart + 1;
 			int line_char;
@@ -146,18 +154,18 @@ namespace Framework.Controls
 		/// </summary>
 		private void MyTextBox_KeyUp(object sender, KeyEventArgs e)
 		{
-			if(e.KeyValue.Equals(Keys.Tab)  // press tab
-				||e.KeyValue.Equals(Keys.Up)  // press up
-				||e.KeyValue.Equals(Keys.Down)  // press down
-				||e.KeyValue.Equals(Keys.Left)  // press left
-				||e.KeyValue.Equals(Keys.Right)) // press right
+			if(e.KeyCode == Keys.Tab  // press tab
+				||e.KeyCode == Keys.Up  // press up
+				||e.KeyCode == Keys.Down  // press down
+				||e.KeyCode == Keys.Left  // press left
+				||e.KeyCode == Keys.Right) // press right
 				OnCursorPosChanged();
 
 			// more shortcuts
 			if(e.Control)
-				if (e.KeyValue.Equals(Keys.A))
+				if (e.KeyCode == Keys.A)
 					SelectAll();
-				else if(e.KeyValue.Equals(Keys.F))
+				else if(e.KeyCode == Keys.F)
 				{
 					if (dlgSearchString != null)
 						dlgSearchString.Show();
@@ -181,7 +189,7 @@ namespace Framework.Controls
         {
             if(keyPress!=null)
                 keyPress(sender,e);
-            if(e.KeyChar.Equals("\\n"))
+            if(e.KeyChar == '\r')
             {
                 SendKeys.Send("{Tab}");
                 e.Handled = true;

@@ -22,6 +22,11 @@ namespace Framework.Controls
 		public NumberTextBox()
 		{
 			InitializeComponent();
+			this.textBox.TextChanged += new System.EventHandler(this.textBox_TextChanged);
+			this.lstbLineNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.lstbLineNumber_MouseDown);
+			this.lstbLineNumber.MouseMove += new System.Windows.Forms.MouseEventHandler(this.lstbLineNumber_MouseMove);
+			this.lstbLineNumber.MouseUp += new System.Windows.Forms.MouseEventHandler(this.lstbLineNumber_MouseUp);
+			textBox_TextChanged(this, System.EventArgs.Empty);
 		}
 		protected override void Dispose( bool disposing )
 		{
@@ -125,8 +130,7 @@ namespace Framework.Controls
 		public bool ShowLineNumber
 		{
 			get{return bShowLineNumber;}
-			// The setter always stores false, whatever value is assigned.
-			set{bShowLineNumber=false;}
+			set{bShowLineNumber=value;}
 		}
 
 		private void textBox_TextChanged(object sender, System.EventArgs e)

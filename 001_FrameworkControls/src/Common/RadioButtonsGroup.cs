@@ -71,7 +71,7 @@ namespace Framework.Controls.Common
 			OptionsChanged += new EventHandler(RadioButtonsGroup_OptionsChanged);
 			this.Text = title;
 			this.rangeStyle = rangeStyle;
-			this.options = options;
+			this.Options = options;
 		}
 
 
@@ -125,7 +125,9 @@ namespace Framework.Controls.Common
 						: this.radioButtons[index-1].Left
 						+ this.radioButtons[index-1].Width
 						+ OPTION_DISTANCE;
-					this.radioButtons[index].Top = this.radioButtons[index].Height;
+					// A button that stays on the row takes that row's Top.
+					this.radioButtons[index].Top = (index == 0) ? this.radioButtons[index].Height
+						: this.radioButtons[index-1].Top;
 				}
 			}
 			else if (this.rangeStyle == RangeStyle.Vertical)

@@ -85,18 +85,20 @@ namespace Framework.Controls.Dialogs
             // DlgProgress
             // 
             this.AutoScaleBaseSize = new System.Drawing.Size(6, 14);
-            this.ClientSize = new System.Drawing.Size(432, 116);
+            // room for the base dialog's info and button panels above and below the content
+            this.ClientSize = new System.Drawing.Size(432, 216);
             this.ControlBox = false;
-            this.Controls.Add(this.lblPercent);
-            this.Controls.Add(this.lblTitle);
-            this.Controls.Add(this.lblDetail);
-            this.Controls.Add(this.progressBar);
+            this.pnlContent.Controls.Add(this.lblPercent);
+            this.pnlContent.Controls.Add(this.lblTitle);
+            this.pnlContent.Controls.Add(this.lblDetail);
+            this.pnlContent.Controls.Add(this.progressBar);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
             this.Name = "DlgProgress";
             this.Opacity = 0.8;
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "DlgProgress";
+            this.Load += new System.EventHandler(this.DlgProgress_Load);
             this.ResumeLayout(false);
 
         }

@@ -178,15 +178,15 @@ namespace Framework.Controls.Dialogs
 				ControlLayoutUtil.ArrangeVTop(textBoxs);
 			}
 		}
-		/// <summary>
-		/// 取消按钮[Cancel]事件
-		/// </summary>
 		private void btnOK_Click(object sender, System.EventArgs e)
 		{
 			this.DialogResult = DialogResult.OK;
 			this.Close();
 		}
 
+		/// <summary>
+		/// 取消按钮[Cancel]事件
+		/// </summary>
 		private void btnCancel_Click(object sender, System.EventArgs e)
 		{
 			this.Close();

@@ -43,6 +43,13 @@ namespace Framework.Controls.Dialogs
         private DlgSearchString ()
         {
             InitializeComponent();
+            Load += new EventHandler(DlgSearchString_Load);
+            Activated += new EventHandler(DlgSearchString_Activated);
+            LocationChanged += new EventHandler(DlgSearchString_LocationChanged);
+            btnSearch.Click += new EventHandler(btnSearch_Click);
+            btnFindNext.Click += new EventHandler(btnFindNext_Click);
+            btnClose.Click += new EventHandler(btnClose_Click);
+            txtMatchWord.KeyUp += new KeyEventHandler(txtMatchWord_KeyUp);
         }
         #region Windows 窗体设计器生成的代码
 		/// <summary>
@@ -201,16 +208,17 @@ namespace Framework.Controls.Dialogs
 			// 
 			AutoScaleBaseSize = new System.Drawing.Size(8, 14);
 			CancelButton = btnClose;
-			ClientSize = new System.Drawing.Size(486, 139);
-			Controls.Add(lblSearch);
-			Controls.Add(ckbRegEx);
-			Controls.Add(ckbWholeWord);
-			Controls.Add(ckbCaseSensi);
-			Controls.Add(GroupBox1);
-			Controls.Add(btnSearch);
-			Controls.Add(btnClose);
-			Controls.Add(btnFindNext);
-			Controls.Add(txtMatchWord);
+			// room for the base dialog's info and button panels above and below the content
+			ClientSize = new System.Drawing.Size(486, 239);
+			pnlContent.Controls.Add(lblSearch);
+			pnlContent.Controls.Add(ckbRegEx);
+			pnlContent.Controls.Add(ckbWholeWord);
+			pnlContent.Controls.Add(ckbCaseSensi);
+			pnlContent.Controls.Add(GroupBox1);
+			pnlContent.Controls.Add(btnSearch);
+			pnlContent.Controls.Add(btnClose);
+			pnlContent.Controls.Add(btnFindNext);
+			pnlContent.Controls.Add(txtMatchWord);
 			Font = new System.Drawing.Font("Courier New", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
 			MaximizeBox = false;

@@ -44,7 +44,7 @@ namespace Framework.Controls.ExTreeView
 			{
 				case DragDropEffects.Move:
 				{
-					node.Parent.Nodes.Remove(node);
+					node.Remove();
 					break;
 				}
 
@@ -71,8 +71,10 @@ namespace Framework.Controls.ExTreeView
 			if (node==null || node.UserData==null)
 				return;
 
-			// UserData must be a Note here, or the cast throws InvalidCastException.
-			Note note = (Note)node.UserData;
+			// Only a note is changed by its drop; a category is left as it is.
+			Note note = node.UserData as Note;
+			if (note == null)
+				return;
 			switch (effect)
 			{
 				case DragDropEffects.Move:

@@ -58,6 +58,9 @@ namespace Framework.Controls.Messenger
         {
             // This call is required by the Windows Forms Designer.
             InitializeComponent();
+            txtInput.KeyDown += new KeyEventHandler(txtInput_KeyDown);
+            // The Send button sends the input as Enter does.
+            btnSend.Click += delegate { txtInput_KeyDown(btnSend, new KeyEventArgs(Keys.Enter)); };
 
         }
 
@@ -259,8 +262,7 @@ namespace Framework.Controls.Messenger
 
                     while (true)
                     {
-                        // The doubled backslash writes a literal backslash and n, not a newline.
-                        txtDisplay.AppendText("Waiting for Connection\\n");
+                        txtDisplay.AppendText("Waiting for Connection\r\n");
 
                         connection = listener.AcceptSocket();
                         socketStream = new NetworkStream(connection);
@@ -268,7 +270,7 @@ namespace Framework.Controls.Messenger
                         writer = new BinaryWriter(socketStream);
                         reader = new BinaryReader(socketStream);
 
-						txtDisplay.AppendText("Connection received.\\n");
+						txtDisplay.AppendText("Connection received.\r\n");
 						
                         // First message so the client's read loop shows a confirmation.
                         writer.Write("Connection successful");
@@ -281,10 +283,10 @@ namespace Framework.Controls.Messenger
                         do
                         {
                             //message loop 
-                            txtDisplay.AppendText (message+"\\n");
+                            txtDisplay.AppendText (message+"\r\n");
                             message = reader.ReadString();
                         } while (message != "TERMINATE");
-                        txtDisplay.AppendText("\\nConnection has been terminated ");
+                        txtDisplay.AppendText("\r\nConnection has been terminated ");
                     }
                 }
                 catch (IOException ioe)
@@ -310,7 +312,7 @@ namespace Framework.Controls.Messenger
             {
                 try
                 {
-					txtDisplay.Text="Attempting connection \\n";
+					txtDisplay.Text="Attempting connection \r\n";
                     client = new TcpClient();
 
 					try
@@ -336,12 +338,12 @@ namespace Framework.Controls.Messenger
                    
                     do
                     {
-                        txtDisplay.AppendText(message +"\\n");
+                        txtDisplay.AppendText(message +"\r\n");
                         message = reader.ReadString();
                     }
 
                     while (message != "TERMINATE");
-                    txtDisplay.AppendText("\\nThe teminated connection");
+                    txtDisplay.AppendText("\r\nThe teminated connection");
                 }
                 catch (IOException ioe)
                 {
@@ -369,7 +371,7 @@ namespace Framework.Controls.Messenger
                 {
                     //writer message
                     writer.Write(txtInput.Text);
-                    txtDisplay.AppendText(txtInput.Text + "\\n");
+                    txtDisplay.AppendText(txtInput.Text + "\r\n");
                     // Typing TERMINATE also closes this side after the peer has been told.
                     if (txtInput.Text == "TERMINATE")
                         this.Disconnect();
@@ -379,7 +381,7 @@ namespace Framework.Controls.Messenger
             catch (SocketException ex)
             {
                     MessageBox.Show(ex.ToString());
-                    txtDisplay.AppendText("\\nError writing object");
+                    txtDisplay.AppendText("\r\nError writing object");
                     txtInput.Focus();
             }
         }

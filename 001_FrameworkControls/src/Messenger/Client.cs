@@ -20,12 +20,10 @@ namespace Framework.Controls.Messenger
 		#endregion
 		#region public methods
 		/// <summary>
-		/// Always connects to the fixed address and port, overwriting Address and Port.
+		/// Connects to Address and Port on a thread of its own.
 		/// </summary>
 		public void Start()
 		{
-			mAddress = "192.168.1.2";
-			mPort = "12345";
 			//Thread as Client
 			ThreadStart ts = new ThreadStart(RunClient);
 			cThread = new Thread(ts);

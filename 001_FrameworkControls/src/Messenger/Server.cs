@@ -18,12 +18,10 @@ namespace Framework.Controls.Messenger
 		#endregion
 		#region public methods
 		/// <summary>
-		/// Always listens on the fixed address and port, ignoring earlier Address and Port values.
+		/// Listens on Address and Port on a thread of its own.
 		/// </summary>
 		public void Start()
 		{
-			mAddress = "192.168.1.2";
-			mPort = "12345";
 			ThreadStart ts = new ThreadStart(RunServer);
 			sThread = new Thread(ts);
 			sThread.Start();
@@ -89,6 +87,10 @@ namespace Framework.Controls.Messenger
 					
 					MessageBox.Show(ex.ToString());
 					
+				}
+				catch(SocketException)
+				{
+					// Disconnect stopped the listener, which ends the server.
 				}
 			}
 			finally

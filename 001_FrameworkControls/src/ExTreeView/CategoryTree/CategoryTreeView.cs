@@ -17,12 +17,25 @@ namespace Framework.Controls.ExTreeView.CategoryTree
 
 		public CategoryTreeView()
 		{
+			categories.FolderNodeAdded += new TreeViewEventHandler(categories_FolderNodeAdded);
+		}
+
+		/// <summary>
+		/// A category added to Categories shows as a root node.
+		/// </summary>
+		private void categories_FolderNodeAdded(object sender, TreeViewEventArgs e)
+		{
+			Nodes.Add(e.Node);
 		}
 
 		public FolderNodeCollection Categories
 		{
 			get { return categories; }
-			set { categories = value; }
+			set
+			{
+				categories = value;
+				categories.FolderNodeAdded += new TreeViewEventHandler(categories_FolderNodeAdded);
+			}
 		}
 		
 		/// <summary>

@@ -66,15 +66,15 @@ namespace Framework.Controls.ExTreeView.CategoryTree
 		/// <summary>
 		/// Access via doing categories["FormsFolder"]
 		/// </summary>
-		public FolderNodeCollection this[string typeName]
+		public FolderNode this[string typeName]
 		{
 			// Compares the full runtime type name of each entry, for example
-			// "Framework.Controls.ExTreeView.CategoryTree.FolderNodeCollection". Returns the first
+			// "Framework.Controls.ExTreeView.CategoryNode". Returns the first
 			// match, or null when none matches or the collection is empty.
 			get
 			{
 				// Loop through the categories collection
-				foreach(FolderNodeCollection categoryCol in this)
+				foreach(FolderNode categoryCol in this)
 				{
 					// Check the type name and return a match if a category is found
 					if (categoryCol.GetType().FullName == typeName) {
@@ -138,7 +138,7 @@ namespace Framework.Controls.ExTreeView.CategoryTree
 		/// </summary>
 		/// <param name="value"></param>
 		/// <returns></returns>
-		public bool Contains(FolderNodeCollection value)
+		public bool Contains(FolderNode value)
 		{
 			// Calls the collection base to determine this
 			return(this.List.Contains(value));
@@ -149,7 +149,7 @@ namespace Framework.Controls.ExTreeView.CategoryTree
 		/// </summary>
 		/// <param name="array"></param>
 		/// <param name="index"></param>
-		public void CopyTo(FolderNodeCollection[] array, int index)
+		public void CopyTo(FolderNode[] array, int index)
 		{
 			// Default to inherited type
 			((ICollection)this.List).CopyTo(array, index);
@@ -161,7 +161,7 @@ namespace Framework.Controls.ExTreeView.CategoryTree
 		/// </summary>
 		/// <param name="value"></param>
 		/// <returns></returns>
-		public int IndexOf(FolderNodeCollection value)
+		public int IndexOf(FolderNode value)
 		{
 			// Just pass off to List.IndexOf
 			return this.List.IndexOf(value);
@@ -172,7 +172,7 @@ namespace Framework.Controls.ExTreeView.CategoryTree
 		/// </summary>
 		/// <param name="index"></param>
 		/// <param name="value"></param>
-		public void Insert(int index, FolderNodeCollection value)
+		public void Insert(int index, FolderNode value)
 		{
 			// Pass off to the collectionbase
 			this.List.Insert(index, value);
@@ -191,7 +191,7 @@ namespace Framework.Controls.ExTreeView.CategoryTree
 		/// Removes a type from the collection using value-equals
 		/// </summary>
 		/// <param name="value"></param>
-		public void Remove(FolderNodeCollection value)
+		public void Remove(FolderNode value)
 		{
 			this.List.Remove(value);
 		}
@@ -210,12 +210,12 @@ namespace Framework.Controls.ExTreeView.CategoryTree
 				baseEnumerator = temp.GetEnumerator();
 			}
 
-			public FolderNodeCollection Current
+			public FolderNode Current
 			{
 				get
 				{
 					// Return the enumerator's current item as a typed item
-					return ((FolderNodeCollection)(baseEnumerator.Current));
+					return ((FolderNode)(baseEnumerator.Current));
 				}
 			}
 

@@ -135,7 +135,7 @@ namespace Framework.Controls.ExTreeView.MusicTreeView
 			// Runs across the raw block once, so each buffer takes the next bytes in order: bytes
 			// 0 to 2, then 3 to 32, and so on.
 			int infoStreamIndex = 0;
-			
+			infoList.Clear();
 			IEnumerator infoFieldBufferEnum = infoFieldBuffers.GetEnumerator();
 			while ( infoFieldBufferEnum.MoveNext() )
 			{

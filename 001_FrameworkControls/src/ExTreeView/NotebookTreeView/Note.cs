@@ -16,7 +16,7 @@ namespace Framework.Controls.ExTreeView.NotebookTreeView
 
 		public object Clone()
 		{
-			return null;
+			return new Note(ID, Name);
 		}
 	}
 }
