@@ -211,17 +211,26 @@ namespace MiroLio.Tests
 
 		public static void AddDoc(long folderId, string name, DateTime updateTime)
 		{
+			AddDoc(folderId, name, ".txt", updateTime, null);
+		}
+
+		/// <summary>
+		/// Stores a document of the folder with one version: the content, or the name as its text.
+		/// </summary>
+		public static void AddDoc(long folderId, string name, string type, DateTime updateTime, byte[] content)
+		{
 			PEDoc doc = new PEDoc();
 			doc.Name = name;
-			doc.Type = ".txt";
+			doc.Type = type;
 			doc.ParentId = folderId;
 			doc.ProjectId = folderId;
 			doc.UpdateTime = updateTime;
 			PEDocVersion version = new PEDocVersion();
 			version.Name = name;
-			version.Type = ".txt";
+			version.Type = type;
 			version.ParentID = folderId;
-			version.ContentTxt = name;
+			version.ContentTxt = content == null ? name : null;
+			version.ContentBin = content;
 			Assert.True(LibServer.Instance.AddDocToLib(doc, version));
 		}
 

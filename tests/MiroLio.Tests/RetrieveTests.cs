@@ -13,22 +13,6 @@ namespace MiroLio.Tests
 	/// </summary>
 	public class RetrieveTests
 	{
-		private static void AddBinaryDoc(long folderId, long projectId, string name, DateTime updateTime, byte[] content)
-		{
-			PEDoc doc = new PEDoc();
-			doc.Name = name;
-			doc.Type = ".bin";
-			doc.ParentId = folderId;
-			doc.ProjectId = projectId;
-			doc.UpdateTime = updateTime;
-			PEDocVersion version = new PEDocVersion();
-			version.Name = name;
-			version.Type = ".bin";
-			version.ParentID = folderId;
-			version.ContentBin = content;
-			Assert.True(LibServer.Instance.AddDocToLib(doc, version));
-		}
-
 		[Fact]
 		public void RetrieveWritesTheNewestLibraryVersionAfterConfirmation()
 		{
@@ -44,7 +28,7 @@ namespace MiroLio.Tests
 			{
 				ProjectTests.AddDoc(projectId, "r", later);
 				ProjectTests.AddDoc(projectId, "kept", later);
-				AddBinaryDoc(projectId, projectId, "pic", later, new byte[] { 0, 200, 13, 10, 0 });
+				ProjectTests.AddDoc(projectId, "pic", ".bin", later, new byte[] { 0, 200, 13, 10, 0 });
 			});
 			ProjectTests.Select(node);
 			Gui.Command(typeof(Refresh));
