@@ -259,7 +259,7 @@ namespace MiroLio.Tests
 				Directory.CreateDirectory(Path.Combine(Gui.WorkDir, "skin", "icon"));
 				File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "skin", "icon", icon + ".ico"), Path.Combine(Gui.WorkDir, "skin", "icon", icon + ".ico"), true);
 			}
-			Gui.Answer(Gui.Click("OK"));
+			Gui.Answer();
 			Gui.Run(delegate
 			{
 				CategoryTreeView tree = new CategoryTreeView();
@@ -286,7 +286,7 @@ namespace MiroLio.Tests
 
 				new NotebookTreeView();
 			});
-			Assert.Equal("", Gui.Unanswered().Replace("; 1 answers left", ""));
+			Assert.Equal("", Gui.Unanswered());
 		}
 
 		[Fact]

@@ -214,7 +214,6 @@ namespace Framework.Data.Persistence
 				throw new PersistenceFindObjectException("Find object failed!" + e.Message );
 			}
 
-			IPersistenceEntity refObject = (IPersistenceEntity)Activator.CreateInstance( returnEntityType );
 			PropertyInfo[] refProperties = returnEntityType.GetProperties();
 
 			IPersistenceEntity objPE;			
