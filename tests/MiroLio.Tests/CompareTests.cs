@@ -136,7 +136,8 @@ namespace MiroLio.Tests
 				Gui.Command(typeof(Compare));
 				Assert.Equal("", Gui.Unanswered());
 
-				File.WriteAllText(tool, "#!/bin/sh\nprintf '%s|%s' \"$1\" \"$2\" > '" + output + "'\n");
+				// like a compare window, the tool stays open for a while after it starts
+				File.WriteAllText(tool, "#!/bin/sh\nprintf '%s|%s' \"$1\" \"$2\" > '" + output + "'\nexec sleep 3 >/dev/null 2>&1 </dev/null\n");
 				System.Diagnostics.Process.Start("chmod", "+x '" + tool + "'").WaitForExit();
 				CommitTests.SelectRows("c.txt");
 				Gui.Answer();

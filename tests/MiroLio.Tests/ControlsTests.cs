@@ -322,6 +322,17 @@ namespace MiroLio.Tests
 			return port;
 		}
 
+		/// <summary>
+		/// True once something on this machine listens on the port.
+		/// </summary>
+		private static bool Listening(string port)
+		{
+			foreach (System.Net.IPEndPoint end in System.Net.NetworkInformation.IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpListeners())
+				if (end.Port.ToString() == port)
+					return true;
+			return false;
+		}
+
 		private static void WaitFor(Func<bool> condition)
 		{
 			for (int i = 0; i < 100 && !condition(); i++)
@@ -342,7 +353,7 @@ namespace MiroLio.Tests
 			ArrayList heard = ArrayList.Synchronized(new ArrayList());
 			server.MessageArrival += (s, e) => heard.Add(e.message);
 			server.Start();
-			Thread.Sleep(300);
+			WaitFor(() => Listening(port));
 			Client client = new Client();
 			client.Address = "127.0.0.1";
 			client.Port = port;
@@ -372,7 +383,7 @@ namespace MiroLio.Tests
 			OnForm(delegate
 			{
 				chat.Start();
-				Thread.Sleep(300);
+				WaitFor(() => Listening(chatPort));
 				peer.Start();
 				for (int i = 0; i < 100 && !chat.isConnected; i++)
 				{
