@@ -315,14 +315,9 @@ namespace Framework.Controls.ListView
 		/// </summary>
 		public void BringPadToFront()
 		{
-			for (Control control = Parent; control != null; control = control.Parent)
-			{
-				if (control is TabPage && control.Parent is TabControl)
-				{
-					((TabControl) control.Parent).SelectedTab = (TabPage) control;
-					return;
-				}
-			}
+			Framework.Controls.ExTabControl.ExTabPage page = Parent as Framework.Controls.ExTabControl.ExTabPage;
+			if (page != null)
+				page.BringToTop();
 		}
 
 		public event EventHandler TitleChanged

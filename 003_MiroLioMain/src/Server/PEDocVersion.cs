@@ -66,9 +66,6 @@ namespace MiroLio.Main.Server
 
 
         /// <summary>
-        /// Version1 and Version2 are the major and minor numbers; "2.3" becomes 2 and 3.
-        /// </summary>
-        /// <summary>
         /// A document's versions share its deleted flag, so a recycled document and a live one of
         /// the same name keep their versions apart.
         /// </summary>
@@ -79,6 +76,9 @@ namespace MiroLio.Main.Server
             set { isDeleted = value; }
         }
 
+        /// <summary>
+        /// Version1 and Version2 are the major and minor numbers; "2.3" becomes 2 and 3.
+        /// </summary>
         [PK("Version1")]
         public int Version1
         {
