@@ -197,6 +197,31 @@ namespace MiroLio.Tests
 		}
 
 		[Fact]
+		public void MessageBoxesShowEveryButtonInsideTheBox()
+		{
+			string outside = "";
+			Action<Form> check = delegate(Form form)
+			{
+				Rectangle client = form.RectangleToScreen(form.ClientRectangle);
+				foreach (Control panel in form.Controls)
+					foreach (Control button in panel.Controls)
+						if (button is Button && button.Visible && !client.Contains(panel.RectangleToScreen(button.Bounds)))
+							outside += form.Text + " " + button.Name + " " + panel.RectangleToScreen(button.Bounds) + "; ";
+				form.Close();
+			};
+			Gui.Answer(check, check, check, check);
+			Gui.Run(delegate
+			{
+				MessageService.Instance.ShowWarning("careful");
+				MessageService.Instance.ShowWarning("careful");
+				MessageService.Instance.AskQuestionYesNoToAll("override?");
+				MessageService.Instance.AskQuestionYesNoToAll("override?");
+			});
+			Assert.Equal("", Gui.Unanswered());
+			Assert.Equal("", outside);
+		}
+
+		[Fact]
 		public void FileServiceFindsNamesCreatesAndDeletes()
 		{
 			string dir = Gui.NewDir("Files");

@@ -419,7 +419,7 @@ namespace Framework.Core.Services.MessageService
 			// 
 			this.AcceptButton = this.btnOK;
 			this.AutoScaleBaseSize = new System.Drawing.Size(6, 14);
-			this.AutoScroll = true;
+			this.AutoScroll = false;
 			this.CancelButton = this.btnOK;
 			this.ClientSize = new System.Drawing.Size(416, 237);
 			this.Controls.Add(this.pnlButton);
@@ -545,6 +545,7 @@ namespace Framework.Core.Services.MessageService
 			// The order matters: buttons are chosen and made visible first, then centred, and only
 			// then does StretchForm read the left edge of the first one.
 			this.showedButtonArray = ShowButtons(buttons);
+			this.Width = this.originalFormWidth;
 			ControlLayoutUtil.ArrangeHCenter(this.showedButtonArray);
 			ControlLayoutUtil.AlignHCenter(this.showedButtonArray);
 
@@ -589,7 +590,7 @@ namespace Framework.Core.Services.MessageService
 		/// <summary>
 		/// If the centred row starts closer than MIN_DISTANCE_TO_BORDER to the edge, the form
 		/// widens by twice the shortfall to keep both margins. A first button at Left 4 adds (16 -
-		/// 4) * 2 = 24 px. Otherwise the width returns to the original designer width.
+		/// 4) * 2 = 24 px. Show puts the original designer width back before the row is centred.
 		/// </summary>
 		private void StretchForm(Control[] controls)
 		{
@@ -601,10 +602,6 @@ namespace Framework.Core.Services.MessageService
 			if (sample.Left < MIN_DISTANCE_TO_BORDER)
 			{
 				this.Width += (MIN_DISTANCE_TO_BORDER - sample.Left) * 2;
-			}
-			else
-			{
-				this.Width = this.originalFormWidth;
 			}
 
 		}
