@@ -238,6 +238,7 @@ namespace MiroLio.Main
 						if(MessageService.Instance.AskQuestion(CONFIRM_COMMIT_DELETE))
 						{
 							LogManager.Instance.GetLogger().Debug(this, "Delete document '" + fileLivid.Name + "' from library");
+							peDoc.FolderPath = fileLivid.TreePath;
 							LibServer.Instance.SetDocDeletedStatus(peDoc, version, true);					
 						}
 					}

@@ -135,6 +135,7 @@ namespace MiroLio.Tests
 			Assert.Equal(1L, Stored("SELECT COUNT(*) FROM DocumentAll WHERE Name = 'no'"));
 			Assert.Equal(1L, Stored("SELECT COUNT(*) FROM DocumentAll WHERE Name = 'yes'"));
 			Assert.Equal(true, Stored("SELECT IsDeleted FROM Document WHERE Name = 'orphan'"));
+			Assert.Equal("/Override", Stored("SELECT FolderPath FROM Document WHERE Name = 'orphan'"));
 
 			// a new run asks again, and a plain Yes overrides
 			SelectRows("yes.txt");

@@ -147,7 +147,8 @@ namespace MiroLio.Tests
 					System.Threading.Thread.Sleep(100);
 				string[] paths = File.ReadAllText(output).Trim().Split('|');
 				Assert.Equal(Path.Combine(dir, "c.txt"), paths[0]);
-				Assert.Equal("one\n2\nthree\n", File.ReadAllText(paths[1].Replace('\\', '/')));
+				Assert.Equal(Path.Combine(Gui.WorkDir, "Temp", "c_1.2.txt"), paths[1]);
+				Assert.Equal("one\n2\nthree", File.ReadAllText(paths[1]));
 			}
 			finally
 			{

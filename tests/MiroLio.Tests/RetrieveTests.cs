@@ -117,5 +117,24 @@ namespace MiroLio.Tests
 			Assert.Equal("version one", File.ReadAllText(file));
 			Assert.Equal(Constants.COLOR_LOCAL_HIGH_VERSION, ProjectTests.RowColor("v.txt"));
 		}
+
+		[Fact]
+		public void ALibraryOnlyDocumentRetrievedFromVersionsIsCommittedAsTheNextVersion()
+		{
+			string dir;
+			ProjectNode node = ProjectTests.MappedProject("Versions back", out dir);
+			long projectId = Gui.Run(() => node.UserData.ID);
+			Gui.Run(() => ProjectTests.AddDoc(projectId, "old", DateTime.Now));
+			ProjectTests.Select(node);
+			Gui.Command(typeof(Refresh));
+
+			CommitTests.SelectRows("old.txt");
+			Gui.Answer(Gui.Pick("1.1", "btnOK"), Gui.Click("btnYes"), Gui.CommitWith("back", false, false));
+			Gui.Command(typeof(RetrieveFromVersions));
+			Gui.Command(typeof(Commit), false);
+			Assert.Equal("", Gui.Unanswered());
+			Assert.Equal("old", File.ReadAllText(Path.Combine(dir, "old.txt")));
+			Assert.Equal("back", CommitTests.Stored("SELECT Comment FROM DocumentAll WHERE Name = 'old' AND Version2 = 2"));
+		}
 	}
 }

@@ -280,10 +280,10 @@ namespace MiroLio.Main.Views
 				if (binaryWriter != null) binaryWriter.Close();
 			}
 			
-			// The library entity takes the new local write time, so the two copies compare as in
-			// step afterwards.
-			FileInfo fi = new FileInfo(GetFilePath());
-			this.Entity.UpdateTime = fi.LastWriteTime;
+			// The item now has its local file, a library-only one too, and the library entity
+			// takes the new local write time, so the two copies compare as in step afterwards.
+			fileInfo = new FileInfo(GetFilePath());
+			this.Entity.UpdateTime = fileInfo.LastWriteTime;
 		}
 
 		

@@ -157,8 +157,8 @@ namespace MiroLio.Main.Commands.ToolsCommands
             PEDocVersion pedocVersion = this.GetPEDocDetail(compareLivid);
             
             #region Temp File Preparation
-            // Temp file folder
-            string tempFolder = ".\\Temp\\";
+            // Temp file folder, a full path the tool can open
+            string tempFolder = System.IO.Path.GetFullPath("Temp") + System.IO.Path.DirectorySeparatorChar;
 
             // A library-only document gets a placeholder path under the temp folder in place of a
             // local file.
@@ -186,13 +186,12 @@ namespace MiroLio.Main.Commands.ToolsCommands
             if (!System.IO.Directory.Exists(tempFolder))
                 System.IO.Directory.CreateDirectory(tempFolder);
 
-            // The temp file is overwritten on each compare; WriteLine adds a trailing line break
-            // to the content.
+            // The temp file is overwritten on each compare with the content as stored.
             System.IO.StreamWriter sw = System.IO.File.CreateText(compareFilePath);
             if (isTextFile)
-                sw.WriteLine(pedocVersion.ContentTxt);
+                sw.Write(pedocVersion.ContentTxt);
             else
-                sw.WriteLine(pedocVersion.ContentBin == null ? string.Empty : System.Text.Encoding.UTF8.GetString(pedocVersion.ContentBin));
+                sw.Write(pedocVersion.ContentBin == null ? string.Empty : System.Text.Encoding.UTF8.GetString(pedocVersion.ContentBin));
             sw.Close();
             #endregion
 
