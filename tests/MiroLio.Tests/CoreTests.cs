@@ -42,14 +42,18 @@ namespace MiroLio.Tests
 		}
 
 		[Fact]
-		public void RegistrySettingsCanBeSetAgain()
+		public void RegistrySettingsAreSetAgainAndReadBackByANewInstance()
 		{
 			string name = "MiroLioTest" + Guid.NewGuid().ToString("N");
 			DefaultProperties properties = new DefaultProperties(PropertySourceType.Registry, name, null);
 			properties.SetProperty("Tab", "4");
 			properties.SetProperty("Tab", "8");
+			properties.SetProperty("Window.Size.Width", 800);
 			properties.PropertyTree.SaveProperties();
 			Assert.Equal("8", Framework.Core.SReg.OpenSubKey(@"software\" + name).GetValue("Tab"));
+			DefaultProperties again = new DefaultProperties(PropertySourceType.Registry, name, null);
+			Assert.Equal("8", again.GetProperty("Tab", "none"));
+			Assert.Equal(800, again.GetProperty("Window.Size.Width", 0));
 			Microsoft.Win32.Registry.CurrentUser.OpenSubKey("software", true).DeleteSubKeyTree(name);
 		}
 
@@ -234,7 +238,7 @@ namespace MiroLio.Tests
 			Assert.Equal(new[] { Path.Combine(dir, "b.txt"), Path.Combine(dir, "c.log") }, found);
 			Assert.Equal("b.txt", files.GetFileName(Path.Combine(dir, "b.txt"), FileService.FILE_NAME_TYPE_FULL));
 			Assert.Equal("b", files.GetFileName(Path.Combine(dir, "b.txt"), FileService.FILE_NAME_TYPE_WITHOUT_EXTENSION));
-			Assert.Equal(@"C:\data", files.GetDirectory(@"C:\data\b.txt"));
+			Assert.Equal(dir, files.GetDirectory(Path.Combine(dir, "b.txt")));
 			Assert.True(files.DeleteFileIn(dir, "*.txt"));
 			Assert.False(File.Exists(Path.Combine(dir, "b.txt")));
 			Assert.True(File.Exists(Path.Combine(dir, "a.mp3")));

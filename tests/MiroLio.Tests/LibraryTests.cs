@@ -104,6 +104,10 @@ namespace MiroLio.Tests
 
 				Assert.Equal("line one\r\nline 'two' \\ ?", LibServer.Instance.GetDocDetail(text).ContentTxt);
 				Assert.Equal(bytes, LibServer.Instance.GetDocDetail(binary).ContentBin);
+				// an update by entity sends its blob as a parameter too
+				binaryVersion.ContentBin = new byte[] { 7, 0, 255 };
+				Assert.True(LibServer.Instance.UpdateEntityToLib(binaryVersion));
+				Assert.Equal(new byte[] { 7, 0, 255 }, LibServer.Instance.GetDocDetail(binary).ContentBin);
 
 				// a second version, then the history of both
 				text.Version2 = 2;

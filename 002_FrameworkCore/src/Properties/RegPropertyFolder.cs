@@ -24,6 +24,10 @@ namespace Framework.Core.Properties
 		protected string DefaultValue = string.Empty;
 		protected bool isNoProperty = true;
 		protected Hashtable propertiesList = new Hashtable();
+		/// <summary>
+		/// The sub-folders made so far by name, so that the values set in one reach SaveProperties.
+		/// </summary>
+		protected Hashtable subFolders = new Hashtable();
 		public RegPropertyFolder()
 		{
 			
@@ -87,11 +91,9 @@ namespace Framework.Core.Properties
 		{
 			// Missing subkeys are always created here, so the Create flag in DefaultProperties has
 			// no effect for the registry.
-			RegistryKey _folder = folder.OpenSubKey(name,true);
-			if( _folder == null )
-			  return (IPropertyFolder) new RegPropertyFolder(folder.CreateSubKey(name));
-			else       
-			  return (IPropertyFolder) new RegPropertyFolder(_folder);
+			if (subFolders[name] == null)
+				subFolders[name] = new RegPropertyFolder(folder.CreateSubKey(name));
+			return (IPropertyFolder) subFolders[name];
 		}
 		public IPropertyFolder CreateSubFolder(string name)
 		{
@@ -107,6 +109,8 @@ namespace Framework.Core.Properties
 			// were removed.
 			foreach(DictionaryEntry  _DictionaryEntry in propertiesList)
 			folder.SetValue((string)_DictionaryEntry.Key,_DictionaryEntry.Value);
+			foreach (RegPropertyFolder subFolder in subFolders.Values)
+				subFolder.SaveProperties();
 		}
 		public void LoadAllProperties()
 		{

@@ -7,18 +7,13 @@ namespace Framework.Core.Properties
 	/// </summary>
 	public class RegPropertyTree:RegPropertyFolder
 	{
-		public RegPropertyTree(string softwareName):base()
+		/// <summary>
+		/// Opens software under HKEY_CURRENT_USER and the application's key in it with write
+		/// access, as SReg does, creating them where they are missing, and reads the values saved
+		/// there.
+		/// </summary>
+		public RegPropertyTree(string softwareName):base(Registry.CurrentUser.CreateSubKey("software").CreateSubKey(softwareName))
 		{
-			// Opens software under HKEY_CURRENT_USER with write access, as SReg does, creating it
-			// where it is missing.
-			RegistryKey _software = Registry.CurrentUser.CreateSubKey("software");
-			RegistryKey _folder =  _software.OpenSubKey(softwareName,true);
-			// The application's key is created on first use.
-			if (_folder == null)
-				folder = _software.CreateSubKey(softwareName);
-			else
-				folder = _folder;
-				
 		}
 	}
 }

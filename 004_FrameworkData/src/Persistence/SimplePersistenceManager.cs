@@ -348,7 +348,7 @@ namespace Framework.Data.Persistence
 		public void UpdateObject( IPersistenceEntity pe )
 		{
 			string sql = SqlMaker.Instance.GenerateUpdateSql( pe );
-			UpdateOrDeleteObject( sql );
+			UpdateOrDeleteObject( sql, SqlMaker.Instance.BlobDatas );
 		}
 
 		public void UpdateObject( IPersistenceEntity pe, IDictionary paramTable )
@@ -433,7 +433,8 @@ namespace Framework.Data.Persistence
 		/// 更新或删除
 		/// </summary>
 		/// <param name="sql"></param>
-		private void UpdateOrDeleteObject( string sql )
+		/// <param name="blobDatas">the blob values of an update by entity, by parameter name</param>
+		private void UpdateOrDeleteObject( string sql, Hashtable blobDatas = null )
 		{
 			Console.Out.WriteLine("Update object :" + sql.ToString() );
 			this.dataAccess.Open();
@@ -442,7 +443,7 @@ namespace Framework.Data.Persistence
 			int iCount=0;
 			try
 			{
-				iCount = this.dataAccess.ExecuteNonQuery( sql );
+				iCount = this.dataAccess.ExecuteNonQuery( sql, blobDatas );
 			}
 			catch ( Exception e )
 			{

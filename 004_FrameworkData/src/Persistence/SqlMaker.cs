@@ -143,6 +143,9 @@ namespace Framework.Data.Persistence
 					{	
 						if(attributes[j] is PKAttribute)
 							propPkPair = SqlJoinUtil.JoinPKCondition (propPkPair, " AND ", ((ColumnAttribute)attributes[j]).ColumnName,type);
+						else if(attributes[j] is BlobAttribute)
+							// a blob column takes the parameter @ + TempValueName, as in INSERT
+							propValuePairs = SqlJoinUtil.JoinColumnsByComma (propValuePairs, ((ColumnAttribute)attributes[j]).ColumnName + " = @" + ((BlobAttribute)attributes[j]).TempValueName);
 						else if(attributes[j] is ColumnAttribute)
 							propValuePairs = SqlJoinUtil.JoinColumnSetValues (propValuePairs, ((ColumnAttribute)attributes[j]).ColumnName,type);
 					}
@@ -447,6 +450,12 @@ namespace Framework.Data.Persistence
 						case SqlOperationType.Update:
 						{
 							string placeHolder = string.Empty;
+							if(attributes[j] is BlobAttribute)
+							{
+								// store the real blob data to be set later when update
+								blobDatas.Add(((BlobAttribute)attributes[j]).TempValueName, ((PropertyInfo)paramValues[i]).GetValue(pe, null));
+								break;
+							}
 							if(attributes[j] is PKAttribute)
 							{
 								placeHolder = "#";

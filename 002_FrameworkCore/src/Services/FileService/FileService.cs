@@ -50,9 +50,9 @@ namespace Framework.Core.Services.FileService
 		{
 			if(path==null || path=="") return null;
 			
-			// Only backslash separators are recognised; a path with none, or one only at index 0,
-			// gives null.
-			int lastSeperator = path.LastIndexOf(@"\");
+			// The platform's separator is looked for, as GetFileName splits on it; a path with
+			// none, or one only at index 0, gives null.
+			int lastSeperator = path.LastIndexOf(Path.DirectorySeparatorChar);
 			if(lastSeperator <=0) return null;
 			return path.Substring(0,lastSeperator);
 		}
