@@ -79,8 +79,7 @@ namespace Framework.Controls
 			Pen penPeru=new Pen(Color.Peru);
 			g.DrawLine(penPeru,new Point(rect2.Width,rect2.Top),new Point(rect2.Width,rect2.Height));
 			DrawText(g,rect1,"hello");
-			// Passing Lines.Length makes DrawLineNum print 0 through that count, one more label
-			// than lines.
+			// Passing Lines.Length makes DrawLineNum print 1 through that count, a label a line.
 			DrawLineNum(g,rect2,textArea.Lines.Length);
 		}
 		/// <summary>
@@ -122,9 +121,9 @@ namespace Framework.Controls
 			int fontHeight=this.Font.Height;
 			long count=0;
 
-			// Inclusive bound: length 3 draws "0" to "3", each 12+Interval pixels below the
+			// Inclusive bound: length 3 draws "1" to "3", each 12+Interval pixels below the
 			// previous.
-			for(int i=0; i<=length;i++)
+			for(int i=1; i<=length;i++)
 			{
 				
 				count=count+fontHeight+Interval;

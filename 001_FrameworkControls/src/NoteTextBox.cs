@@ -167,6 +167,8 @@ namespace Framework.Controls
 					SelectAll();
 				else if(e.KeyCode == Keys.F)
 				{
+					// the dialog is shared: it searches the box Ctrl+F was pressed in
+					dlgSearchString = DlgSearchString.GetInstance(this);
 					if (dlgSearchString != null)
 						dlgSearchString.Show();
 					else

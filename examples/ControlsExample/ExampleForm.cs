@@ -35,7 +35,7 @@ namespace ControlsExample
 			Add(colors, colorText, new ColorSetter());
 
 			RadioButtonsGroup radios = new RadioButtonsGroup("Choose", new string[] { "One", "Two", "Three", "Four", "Five" }, RangeStyle.Horizontal);
-			radios.Size = new Size(200, 110);
+			radios.Size = new Size(360, 110);
 			Label chosen = new Label();
 			radios.Notify += delegate(object sender, Framework.Core.PublishNotifyEventArgs e) { chosen.Text = e.NotifyInfo.ToString(); };
 			Add(radios, chosen, new LabelTextBox("Caption"));
@@ -78,6 +78,8 @@ namespace ControlsExample
 				for (int i = 1; i <= 10; i++)
 				{
 					dialog.PerformStep("Step " + i);
+					// the steps run on the UI thread: let the dialog paint between them
+					Application.DoEvents();
 					System.Threading.Thread.Sleep(100);
 				}
 				dialog.Close();
@@ -99,9 +101,11 @@ namespace ControlsExample
 			chat.Text = "Start chat";
 			chat.Click += delegate
 			{
-				// both ends on this machine
+				// both ends on this machine; a server whose last session the client ended still
+				// waits and takes the new client, one that ended it itself starts again
 				server.Controls["txtIPAddress"].Text = client.Controls["txtIPAddress"].Text = "127.0.0.1";
-				server.Start();
+				if (!server.isConnected)
+					server.Start();
 				System.Threading.Thread.Sleep(300);
 				client.Start();
 			};

@@ -132,20 +132,24 @@ namespace MiroLio.Tests
 		[Fact]
 		public void NoteTextBoxShortcutsWork()
 		{
-			NoteTextBox note = null;
-			Gui.Run(() => note = new NoteTextBox());
+			NoteTextBox note = null, other = null;
+			Gui.Run(delegate { note = new NoteTextBox(); other = new NoteTextBox(); });
 			OnForm(delegate
 			{
 				note.Text = "hello world";
 				Raise(note, "OnKeyUp", new KeyEventArgs(Keys.Control | Keys.A));
 				Assert.Equal(11, note.SelectionLength);
+				// Ctrl+F searches the box it was pressed in, not the one made last
 				Raise(note, "OnKeyUp", new KeyEventArgs(Keys.Control | Keys.F));
 				Assert.True(note.dlgSearchString.Visible);
+				Gui.Find(note.dlgSearchString, "txtMatchWord").Text = "world";
+				Raise(Gui.Find(note.dlgSearchString, "btnSearch"), "OnClick", EventArgs.Empty);
+				Assert.Equal(6, note.SelectionStart);
 				note.dlgSearchString.Hide();
 				KeyPressEventArgs enter = new KeyPressEventArgs('\r');
 				Raise(note, "OnKeyPress", enter);
 				Assert.True(enter.Handled);
-			}, note);
+			}, note, other);
 		}
 
 		[Fact]
@@ -165,6 +169,18 @@ namespace MiroLio.Tests
 				editor.Invalidated += delegate { redrawn = true; };
 				Gui.Find(editor, "textArea").Text = "x\r\ny";
 				Assert.True(redrawn);
+
+				// the gutter numbers lines from 1, a label a line: three lines leave the fourth row blank
+				using (Bitmap gutter = new Bitmap(30, 200))
+				using (Graphics g = Graphics.FromImage(gutter))
+				{
+					g.Clear(Color.White);
+					editor.DrawLineNum(g, new Rectangle(0, 0, 30, 200), 3);
+					int line = editor.Font.Height;
+					Func<int, bool> inked = row => Enumerable.Range(row * line, line).Any(y => Enumerable.Range(0, 30).Any(x => gutter.GetPixel(x, y).R < 128));
+					Assert.True(inked(3));
+					Assert.False(inked(4));
+				}
 			}, numbers, editor);
 		}
 
@@ -173,6 +189,7 @@ namespace MiroLio.Tests
 		{
 			TextBox text = null;
 			Gui.Run(() => text = new TextBox { Multiline = true, Text = "Cat cat what? cat" });
+			Gui.Answer(Gui.CloseBox());
 			OnForm(delegate
 			{
 				DlgSearchString search = DlgSearchString.GetInstance(text);
@@ -189,9 +206,24 @@ namespace MiroLio.Tests
 				Gui.Find(search, "txtMatchWord").Text = "what?";
 				Raise(Gui.Find(search, "btnSearch"), "OnClick", EventArgs.Empty);
 				Assert.Equal(8, text.SelectionStart);
+				// whole words: the word alone, at the start and at the end of the text too
+				((CheckBox) Gui.Find(search, "ckbCaseSensi")).Checked = false;
+				((CheckBox) Gui.Find(search, "ckbWholeWord")).Checked = true;
+				Gui.Find(search, "txtMatchWord").Text = "cat";
+				Raise(Gui.Find(search, "btnSearch"), "OnClick", EventArgs.Empty);
+				Assert.Equal(new[] { 0, 3 }, new[] { text.SelectionStart, text.SelectionLength });
+				Raise(Gui.Find(search, "btnFindNext"), "OnClick", EventArgs.Empty);
+				Raise(Gui.Find(search, "btnFindNext"), "OnClick", EventArgs.Empty);
+				Assert.Equal(14, text.SelectionStart);
+				// an invalid expression is reported, not thrown
+				((CheckBox) Gui.Find(search, "ckbRegEx")).Checked = true;
+				Gui.Find(search, "txtMatchWord").Text = "(cat";
+				Raise(Gui.Find(search, "btnSearch"), "OnClick", EventArgs.Empty);
+				Assert.Equal(14, text.SelectionStart);
 				Raise(Gui.Find(search, "btnClose"), "OnClick", EventArgs.Empty);
 				Assert.False(search.Visible);
 			}, text);
+			Assert.Equal("", Gui.Unanswered());
 		}
 
 		[Fact]
@@ -210,8 +242,6 @@ namespace MiroLio.Tests
 			int shown = 0;
 			Gui.Answer(delegate(Form dialog)
 			{
-				// the window manager activates the dialog; Xvfb has none
-				Raise(dialog, "OnActivated", EventArgs.Empty);
 				shown = Gui.Find(dialog, "tbpBase").Controls.Count;
 				((Button) Gui.Find(dialog, "btnOK")).PerformClick();
 			}, Gui.Click("btnCancel"));
@@ -276,7 +306,7 @@ namespace MiroLio.Tests
 				work.AfterLabelEdit(" ");
 				Assert.Equal("Office", work.Text);
 
-				DataObject dragged = new DataObject(plan);
+				DataObject dragged = plan.DragDropDataObject;
 				Assert.Equal(DragDropEffects.Copy, home.GetDragDropEffect(dragged, DragDropEffects.Copy));
 				home.DoDragDrop(dragged, DragDropEffects.Copy);
 				Assert.Equal("Plan", home.Nodes[0].Text);
@@ -365,39 +395,45 @@ namespace MiroLio.Tests
 			WaitFor(() => heard.Contains("Connection has been terminated by remote"));
 			server.Disconnect();
 
-			// the chat panel as a server, answered by a client
+			// two chat panels: TERMINATE from either side ends the session on both, and the
+			// program goes on to connect again
 			string chatPort = FreePort().ToString();
-			Chater chat = null;
+			Chater chatServer = null, chatClient = null;
 			Gui.Run(delegate
 			{
-				chat = new Chater();
-				chat.RunAs = Chater.RunType.RunAsServer;
-				chat.Controls["txtIPAddress"].Text = "127.0.0.1";
-				chat.Controls["txtPort"].Text = chatPort;
+				chatServer = new Chater();
+				chatClient = new Chater();
+				chatClient.RunAs = Chater.RunType.RunAsClient;
+				foreach (Chater chat in new[] { chatServer, chatClient })
+				{
+					chat.Controls["txtIPAddress"].Text = "127.0.0.1";
+					chat.Controls["txtPort"].Text = chatPort;
+				}
 			});
-			ArrayList received = ArrayList.Synchronized(new ArrayList());
-			Client peer = new Client();
-			peer.Address = "127.0.0.1";
-			peer.Port = chatPort;
-			peer.MessageArrival += (s, e) => received.Add(e.message);
+			Func<Chater, string> log = chat => chat.Controls["txtDisplay"].Text;
+			Action<Chater, string> send = delegate(Chater chat, string text)
+			{
+				chat.Controls["txtInput"].Text = text;
+				Raise(chat.Controls["btnSend"], "OnClick", EventArgs.Empty);
+			};
 			OnForm(delegate
 			{
-				chat.Start();
+				chatServer.Start();
 				WaitFor(() => Listening(chatPort));
-				peer.Start();
-				for (int i = 0; i < 100 && !chat.isConnected; i++)
-				{
-					Application.DoEvents();
-					Thread.Sleep(50);
-				}
-				chat.Controls["txtInput"].Text = "typed";
-				Raise(chat.Controls["btnSend"], "OnClick", EventArgs.Empty);
-				WaitFor(() => received.Contains("typed"));
-				// TERMINATE ends the session and the panel waits for the next one
-				peer.SendMessage("TERMINATE");
-				WaitFor(() => chat.Controls["txtDisplay"].Text.Contains("\r\ntyped\r\n\r\nConnection has been terminated Waiting for Connection"));
-				Assert.Contains("Connection received.\r\n", chat.Controls["txtDisplay"].Text);
-			}, chat);
+				chatClient.Start();
+				WaitFor(() => chatServer.isConnected && chatClient.Controls["txtInput"].Enabled);
+				send(chatClient, "typed");
+				WaitFor(() => log(chatServer).Contains("\r\ntyped\r\n"));
+				send(chatClient, "TERMINATE");
+				WaitFor(() => log(chatServer).Contains("Connection has been terminated") && log(chatClient).Contains("The teminated connection"));
+				// the server takes the next client
+				chatClient.Start();
+				WaitFor(() => log(chatClient).Contains("Connection successful"));
+				send(chatServer, "TERMINATE");
+				WaitFor(() => log(chatClient).Contains("The teminated connection")
+					&& System.Text.RegularExpressions.Regex.Matches(log(chatServer), "Connection has been terminated").Count == 2);
+				Assert.False(chatServer.isConnected);
+			}, chatServer, chatClient);
 		}
 	}
 }

@@ -44,6 +44,9 @@ namespace Framework.Controls.Dialogs
             this.lblDetail = new System.Windows.Forms.Label();
             this.lblTitle = new System.Windows.Forms.Label();
             this.lblPercent = new System.Windows.Forms.Label();
+            // room for the base dialog's info and button panels above and below the content,
+            // set first so the anchored controls are placed in the content panel's final size
+            this.ClientSize = new System.Drawing.Size(432, 216);
             this.SuspendLayout();
             // 
             // progressBar
@@ -85,8 +88,6 @@ namespace Framework.Controls.Dialogs
             // DlgProgress
             // 
             this.AutoScaleBaseSize = new System.Drawing.Size(6, 14);
-            // room for the base dialog's info and button panels above and below the content
-            this.ClientSize = new System.Drawing.Size(432, 216);
             this.ControlBox = false;
             this.pnlContent.Controls.Add(this.lblPercent);
             this.pnlContent.Controls.Add(this.lblTitle);

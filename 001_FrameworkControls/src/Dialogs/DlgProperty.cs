@@ -122,6 +122,7 @@ namespace Framework.Controls.Dialogs
             this.Name = "DlgProperty";
             this.Text = "DlgProperty";
             this.Activated += new System.EventHandler(this.DlgProperty_Activated);
+            this.VisibleChanged += new System.EventHandler(this.DlgProperty_Activated);
             this.Controls.SetChildIndex(this.pnlInfo, 0);
             this.Controls.SetChildIndex(this.tabControl1, 0);
             this.Controls.SetChildIndex(this.pnlButtons, 0);

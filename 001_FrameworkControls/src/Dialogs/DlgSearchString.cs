@@ -269,10 +269,9 @@ namespace Framework.Controls.Dialogs
 			}
 			if(this.ckbWholeWord.Checked)
 			{//是全字匹配
-				//匹配以" ",tab,换行分割的单词
-				pattern = @"[ \n\t]"+pattern+@"[ \n\t]";
+				//匹配以" ",tab,换行分割的单词, at the start and end of the text too
+				pattern = @"(?<!\S)"+pattern+@"(?!\S)";
 			}
-			matchRegEx = new Regex (pattern, regexOptions);
 			// An empty search box runs no search and leaves the earlier matches for Next.
 			if(this.txtMatchWord.Text != "")
 			{
@@ -281,12 +280,14 @@ namespace Framework.Controls.Dialogs
 					this.curMatchedIndex = 0;
 					try
 					{
+						matchRegEx = new Regex (pattern, regexOptions);
 						this.matchStrings = Regex.Matches (this.txtMatchText.Text, pattern, this.regexOptions);
 					}
 					catch
 					{
-						// On failure matchStrings keeps the previous search's result.
+						// An invalid expression: matchStrings keeps the previous search's result.
 						MessageBox.Show (this.SEARCH_COMPLETE, this.SEARCH_DIALOG_TITLE);
+						return;
 					}
 				
 					if(this.matchStrings.Count >0)

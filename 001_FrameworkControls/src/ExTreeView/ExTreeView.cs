@@ -31,7 +31,8 @@ namespace Framework.Controls.ExTreeView
 		{
 			base.OnDragOver(e);
 			AbstractTreeNode target = GetNodeAt(PointToClient(new Point(e.X, e.Y))) as AbstractTreeNode;
-			DragDropEffects proposed = (e.KeyState & 8) != 0 ? DragDropEffects.Copy : DragDropEffects.Move;
+			// Ctrl copies; Mono leaves KeyState 0, ModifierKeys reports the key on every platform
+			DragDropEffects proposed = (ModifierKeys & Keys.Control) != 0 ? DragDropEffects.Copy : DragDropEffects.Move;
 			e.Effect = target == null ? DragDropEffects.None : target.GetDragDropEffect(e.Data, proposed & e.AllowedEffect);
 		}
 

@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using Framework.Controls.ExTreeView.NotebookTreeView;
 
 namespace Framework.Controls.ExTreeView
@@ -11,6 +12,14 @@ namespace Framework.Controls.ExTreeView
 		{
 			UserData = note;
 			Text = note.Name;
+		}
+
+		/// <summary>
+		/// A note is dragged as a category is, onto a CategoryNode.
+		/// </summary>
+		public override DataObject DragDropDataObject
+		{
+			get { return new DataObject(this); }
 		}
 	}
 }

@@ -232,18 +232,23 @@ namespace Framework.Controls.Messenger
 		public void Disconnect()
 		{
 		
-			// The literal TERMINATE ends the peer's read loop, so it must be sent before closing
-			// the writer.
-			writer.Write("TERMINATE");
-            writer.Close();
-            reader.Close();
+			// The literal TERMINATE ends the peer's read loop, and the peer's TERMINATE in answer
+			// ends this side's, which then closes the streams; a server takes no new connection.
+			// The flag and the listener come first, as the answer may arrive at once.
+            bConnected = false;
             if (listener != null) listener.Stop();
-            // Only the server owns an accepted socket; the client's TcpClient is closed in
-            // RunClient's finally.
-            if (this.RunAs == RunType.RunAsServer) connection.Close();
+			writer.Write("TERMINATE");
 		}
 		#endregion
-        
+
+        /// <summary>
+        /// Appends to the log on the panel's own thread: the read loops run on a worker thread,
+        /// and a text box changed from two threads at once can hang or break under Mono.
+        /// </summary>
+        private void Display(string text)
+        {
+            BeginInvoke((MethodInvoker) delegate { txtDisplay.AppendText(text); });
+        }
 
         /// <summary>
         /// Runs on a worker thread; it serves one connection at a time and accepts again after each
@@ -262,7 +267,7 @@ namespace Framework.Controls.Messenger
 
                     while (true)
                     {
-                        txtDisplay.AppendText("Waiting for Connection\r\n");
+                        Display("Waiting for Connection\r\n");
 
                         connection = listener.AcceptSocket();
                         socketStream = new NetworkStream(connection);
@@ -270,28 +275,40 @@ namespace Framework.Controls.Messenger
                         writer = new BinaryWriter(socketStream);
                         reader = new BinaryReader(socketStream);
 
-						txtDisplay.AppendText("Connection received.\r\n");
+						Display("Connection received.\r\n");
 						
                         // First message so the client's read loop shows a confirmation.
                         writer.Write("Connection successful");
                         
-                        lblStatus.BackColor = System.Drawing.Color.SeaGreen;
-						txtInput.Enabled=true;
+                        BeginInvoke((MethodInvoker) delegate
+                        {
+                            lblStatus.BackColor = System.Drawing.Color.SeaGreen;
+                            txtInput.Enabled = true;
+                        });
 
                         // The message is shown before reading, so the first pass prints the
                         // previous value, initially empty.
                         do
                         {
                             //message loop 
-                            txtDisplay.AppendText (message+"\r\n");
+                            Display(message + "\r\n");
                             message = reader.ReadString();
                         } while (message != "TERMINATE");
-                        txtDisplay.AppendText("\r\nConnection has been terminated ");
+                        // The answer ends the peer's read loop, as the client's does, unless this
+                        // side's Disconnect asked.
+                        if (bConnected) writer.Write("TERMINATE");
+                        Display("\r\nConnection has been terminated ");
+                        // The next connection's first pass starts empty again.
+                        message = "";
                     }
                 }
                 catch (IOException ioe)
                 {
                     MessageBox.Show(ioe.ToString(), "Server application closing");
+                }
+                catch (InvalidOperationException)
+                {
+                    // Disconnect stopped the listener, which ends the server.
                 }
             }
             finally
@@ -312,7 +329,7 @@ namespace Framework.Controls.Messenger
             {
                 try
                 {
-					txtDisplay.Text="Attempting connection \r\n";
+					BeginInvoke((MethodInvoker) delegate { txtDisplay.Text = "Attempting connection \r\n"; });
                     client = new TcpClient();
 
 					try
@@ -332,18 +349,22 @@ namespace Framework.Controls.Messenger
                     writer = new BinaryWriter(socketStream);
                     reader = new BinaryReader(socketStream);
                  
-                    lblStatus.Text = "";
-                    lblStatus.BackColor = System.Drawing.Color.SeaGreen;
-					txtInput.Enabled = true;
+                    BeginInvoke((MethodInvoker) delegate
+                    {
+                        lblStatus.Text = "";
+                        lblStatus.BackColor = System.Drawing.Color.SeaGreen;
+                        txtInput.Enabled = true;
+                    });
                    
                     do
                     {
-                        txtDisplay.AppendText(message +"\r\n");
+                        Display(message + "\r\n");
                         message = reader.ReadString();
                     }
 
                     while (message != "TERMINATE");
-                    txtDisplay.AppendText("\r\nThe teminated connection");
+                    Display("\r\nThe teminated connection");
+                    message = "";
                 }
                 catch (IOException ioe)
                 {
@@ -369,10 +390,11 @@ namespace Framework.Controls.Messenger
                 // Enter with non-blank text sends the raw untrimmed text and echoes it locally.
                 if (e.KeyCode == Keys.Enter & txtInput.Text.Trim() != "")
                 {
-                    //writer message
-                    writer.Write(txtInput.Text);
+                    //writer message; Disconnect below sends TERMINATE itself
+                    if (txtInput.Text != "TERMINATE")
+                        writer.Write(txtInput.Text);
                     txtDisplay.AppendText(txtInput.Text + "\r\n");
-                    // Typing TERMINATE also closes this side after the peer has been told.
+                    // Typing TERMINATE ends the session through Disconnect, which tells the peer.
                     if (txtInput.Text == "TERMINATE")
                         this.Disconnect();
                     txtInput.Clear();
