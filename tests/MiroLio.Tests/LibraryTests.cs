@@ -155,8 +155,68 @@ namespace MiroLio.Tests
 				// without children: the empty folder
 				LibServer.Instance.DeleteFolder(folder);
 				Assert.Equal(0L, Gui.Sql("SELECT COUNT(*) FROM Folder WHERE ID = " + folder.ID));
+
+				// an entity with no child table: only its own row goes
+				PEDoc kept = NewDoc(project, "kept", ".txt", out version);
+				Assert.True(LibServer.Instance.AddDocToLib(kept, version));
+				LibServer.Instance.DeleteEntityFromLib(version);
+				Assert.Equal(0L, Gui.Sql("SELECT COUNT(*) FROM DocumentAll WHERE Name = 'kept'"));
+				Assert.Equal(1L, Gui.Sql("SELECT COUNT(*) FROM Document WHERE Name = 'kept'"));
+
+				// by a condition: the values set stand in SET, after the table's name
+				Hashtable deleted = new Hashtable();
+				deleted.Add("IsDeleted", true);
+				SimplePersistenceManager.Instance.UpdateObject(project, deleted, "ID = " + project.ID);
+				SimplePersistenceManager.Instance.CurrentTransaction.Commit();
+				SimplePersistenceManager.Instance.Close();
+				Assert.Equal(true, Gui.Sql("SELECT IsDeleted FROM Project WHERE ID = " + project.ID));
 			});
 			Assert.Equal("", Gui.Unanswered());
+		}
+
+		/// <summary>
+		/// A column declared before the key.
+		/// </summary>
+		[Table("Folder")]
+		public class PathFirst : Entity
+		{
+			[Column("ContextPath")]
+			public string Path { get; set; }
+
+			[PK("ID")]
+			public long Key { get; set; }
+		}
+
+		[Fact]
+		public void EachStatementIsMadeFromItsOwnColumnsAndValues()
+		{
+			PathFirst entity = new PathFirst();
+			entity.Path = "a#b";
+			entity.Key = 5;
+			Assert.Equal("UPDATE Folder SET ContextPath = 'a#b' WHERE ID = 5", SqlMaker.Instance.GenerateUpdateSql(entity));
+
+			// names that join to the same text are other statements
+			Hashtable ab = new Hashtable();
+			ab.Add("ab", 1);
+			Hashtable c = new Hashtable();
+			c.Add("c", 2);
+			Hashtable a = new Hashtable();
+			a.Add("a", 1);
+			Hashtable bc = new Hashtable();
+			bc.Add("bc", 2);
+			Assert.Equal("UPDATE Folder SET ab = 1 WHERE c = 2", SqlMaker.Instance.GenerateUpdateSql(typeof(PEFolder), ab, c));
+			Assert.Equal("UPDATE Folder SET a = 1 WHERE bc = 2", SqlMaker.Instance.GenerateUpdateSql(typeof(PEFolder), a, bc));
+
+			// a null value sets the empty value, as an update by entity does
+			Hashtable none = new Hashtable();
+			none.Add("ContextPath", null);
+			Assert.Equal("UPDATE Folder SET ContextPath = '' WHERE c = 2", SqlMaker.Instance.GenerateUpdateSql(typeof(PEFolder), none, c));
+
+			// child queries of other columns
+			PEFolder parent = new PEFolder();
+			parent.ID = 9;
+			Assert.Contains("COUNT(Name)", SqlMaker.Instance.GenerateSelectByFKSql(parent, typeof(PEDoc), new ArrayList { "COUNT(Name)" }));
+			Assert.Contains("COUNT(Type)", SqlMaker.Instance.GenerateSelectByFKSql(parent, typeof(PEDoc), new ArrayList { "COUNT(Type)" }));
 		}
 
 		[Fact]

@@ -399,14 +399,14 @@ namespace Framework.Data.Persistence
 		public void UpdateObject( IPersistenceEntity pe, IDictionary paramTable, string condition )
 		{
 			TableAttribute tbAttribute = (TableAttribute)Attribute.GetCustomAttribute( pe.GetType(), typeof( TableAttribute ) );
-			StringBuilder sb = new StringBuilder( "UPDATE SET " );
-			sb.Append( tbAttribute.TableName ).Append( " " );
+			StringBuilder sb = new StringBuilder( "UPDATE " );
+			sb.Append( tbAttribute.TableName ).Append( " SET " );
 
 			// join column
 			string columns = null;
 			foreach ( DictionaryEntry de in paramTable )
-				columns = SqlJoinUtil.JoinColumnSetValues( columns, de.Key.ToString(), de.Value.GetType() );
-			sb.Append( columns ).Append( " WHERE " );
+				columns = SqlJoinUtil.JoinColumnSetValues( columns, de.Key.ToString(), de.Value == null ? typeof( String ) : de.Value.GetType() );
+			sb.Append( SqlMaker.Instance.SetParam( columns, paramTable ) ).Append( " WHERE " );
 
 			// join condition
 			sb.Append( condition );
@@ -424,7 +424,7 @@ namespace Framework.Data.Persistence
 			string sqlDeleteSub = sqls[0];
 			string sqlDelete = sqls[1];
 
-			if ( includeSubEntity )
+			if ( includeSubEntity && sqlDeleteSub != null )
 				this.UpdateOrDeleteObject( sqlDeleteSub );
 			this.UpdateOrDeleteObject( sqlDelete );
 		}

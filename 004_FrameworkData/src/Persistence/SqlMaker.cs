@@ -175,7 +175,7 @@ namespace Framework.Data.Persistence
 				string propPkPair = null;
 				//Create the SET clause of the sql
 				foreach(DictionaryEntry de in paramTable)
-					propValuePairs = SqlJoinUtil.JoinColumnSetValues (propValuePairs, de.Key.ToString(), de.Value.GetType());
+					propValuePairs = SqlJoinUtil.JoinColumnSetValues (propValuePairs, de.Key.ToString(), de.Value == null ? typeof(String) : de.Value.GetType());
 				insertSql.Append(propValuePairs);
 				//Create the WHERE clause of the sql
 				if(conTable.Count > 0)
@@ -183,8 +183,8 @@ namespace Framework.Data.Persistence
 					insertSql.Append(" WHERE ");
 					foreach(DictionaryEntry de in conTable)
 					{
-						propPkPair = SqlJoinUtil.JoinColumnCondition (propPkPair, " AND ",de.Key.ToString(),  de.Value.GetType());
-						Console.Out.WriteLine(de.Value.GetType());
+						propPkPair = SqlJoinUtil.JoinColumnCondition (propPkPair, " AND ",de.Key.ToString(),  de.Value == null ? typeof(String) : de.Value.GetType());
+						Console.Out.WriteLine(de.Value == null ? typeof(String) : de.Value.GetType());
 					}
 					insertSql.Append(propPkPair);
 				}
@@ -220,7 +220,7 @@ namespace Framework.Data.Persistence
 				SqlCache[pe.GetType()+SqlOperationType.Delete.ToString()] = sqls;
 			}
 			string[] retValue = new string[2];
-			retValue[0]= SetParam(pe, sqls[0], pInfos, SqlOperationType.Delete);
+			retValue[0]= sqls[0] == null ? null : SetParam(pe, sqls[0], pInfos, SqlOperationType.Delete);
 			retValue[1]= SetParam(pe, sqls[1], pInfos, SqlOperationType.Delete);;
 			LogManager.Instance.GetLogger().Debug(this, "Sql statement generated is : " + retValue[0]);
 			LogManager.Instance.GetLogger().Debug(this, "Sql statement generated is : " + retValue[1]);
@@ -269,7 +269,7 @@ namespace Framework.Data.Persistence
 			deleteSql2 += propFkPairs;
 
 			string[] returnValue = new string[2];
-			returnValue[0] = deleteSql2; //deleting children sql first
+			returnValue[0] = propFkPairs.Length == 0 ? null : deleteSql2; //deleting children sql first, none without a child table
 			returnValue[1] = deleteSql1; //deleting parent sql second
 			return returnValue;
 		}
@@ -340,7 +340,8 @@ namespace Framework.Data.Persistence
 			//string type is a combination of class type and operation type
 			string type = parentEntity.GetType().ToString() + childEntityType + SqlOperationType.SelectByParent.ToString();
 			if(paramList != null)
-				type += paramList.Count;
+				foreach(object column in paramList)
+					type += "," + column;
 			//check if the relationship between parent and child is legal
 			if(!DBAttributeUtil.Match(parentEntity.GetType(),childEntityType))
 			{
@@ -471,7 +472,11 @@ namespace Framework.Data.Persistence
 									string.Empty:((PropertyInfo)paramValues[i]).GetValue(pe, null).ToString();
 								// set update value to sql
 								if(placeHolder == "#")
+								{
+									// the keys stand in WHERE, after every value set so far
+									keyPos = Math.Max(keyPos, columnPos);
 									sql=ReplacePlaceHolder(sql, placeHolder, value, ref keyPos, ref columnPos);
+								}
 								else
 									sql=ReplacePlaceHolder(sql, placeHolder, value, ref columnPos, ref keyPos);
 								SqlMakerHelper.Instance.CheckBoundary(((PropertyInfo)paramValues[i]).PropertyType, (ColumnAttribute)attributes[j], value);
@@ -524,7 +529,7 @@ namespace Framework.Data.Persistence
 		{
 			int index = sql.IndexOf(placeHolder, position, StringComparison.Ordinal);
 			if(index < 0) return sql;
-			string text = value.ToString().Replace("'", "''");
+			string text = value == null ? string.Empty : value.ToString().Replace("'", "''");
 			sql = sql.Substring(0, index) + text + sql.Substring(index + placeHolder.Length);
 			position = index + text.Length;
 			if(otherPosition > index)

@@ -22,10 +22,13 @@ namespace Framework.Data.Persistence
 		public string GenerateCacheKey4Update(IDictionary paramTable, IDictionary conTable)
 		{
 			string cacheKey = string.Empty;
+			// each name ends with a comma and the condition's names follow a semicolon, so no two
+			// sets of names give one key
 			foreach(object key in paramTable.Keys)
-				cacheKey += key.ToString();
+				cacheKey += key.ToString() + ",";
+			cacheKey += ";";
 			foreach(object key in conTable.Keys)
-				cacheKey += key.ToString();
+				cacheKey += key.ToString() + ",";
 			return cacheKey;
 		}
 
