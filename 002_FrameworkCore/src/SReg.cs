@@ -24,7 +24,8 @@ namespace Framework.Core
 
 			RegistryKey subKey = Registry.CurrentUser;
 			matches = regParser.Matches(keyPath);
-			for (int i = 0; i <= matches.Count - 1; i++)
+			// A missing segment gives null.
+			for (int i = 0; i <= matches.Count - 1 && subKey != null; i++)
 			{
 				subKey = subKey.OpenSubKey(matches[i].Value, false);
 			}

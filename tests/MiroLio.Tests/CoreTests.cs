@@ -39,6 +39,19 @@ namespace MiroLio.Tests
 			Assert.True(again.GetProperty("Window.Maximized", true));
 			Assert.Equal("[Default Value]", again.GetProperty("Window.Missing"));
 			Assert.Contains("<Window>", File.ReadAllText(file));
+			Assert.Null(again.GetProperty("Window.None", (object) null));
+			Assert.Equal("Main", ((DefaultProperties) again.Clone()).GetProperty("Window.Title", "none"));
+
+			// comments stand among the properties and folders
+			File.WriteAllText(file, "<?xml version=\"1.0\"?><SoftwareProperties><!-- c --><Property key=\"Top\" value=\"1\" /><Old><!-- c --></Old></SoftwareProperties>");
+			XmlPropertyTree tree = new XmlPropertyTree(file);
+			tree.LoadAllProperties();
+			Assert.False(tree.IsNoProperty);
+			tree.SetProperty("Left", "2");
+			Assert.Equal("2", tree.GetProperties()["Left"]);
+			Assert.True(tree.RemoveProperty("Left"));
+			Assert.Single(tree.GetSubFolders());
+			Assert.NotNull(tree.RemoveSubFolder("Old"));
 		}
 
 		[Fact]
@@ -54,6 +67,7 @@ namespace MiroLio.Tests
 			DefaultProperties again = new DefaultProperties(PropertySourceType.Registry, name, null);
 			Assert.Equal("8", again.GetProperty("Tab", "none"));
 			Assert.Equal(800, again.GetProperty("Window.Size.Width", 0));
+			Assert.Null(Framework.Core.SReg.OpenSubKey(@"software\" + name + @"\Missing\Deeper"));
 			Microsoft.Win32.Registry.CurrentUser.OpenSubKey("software", true).DeleteSubKeyTree(name);
 		}
 
@@ -78,6 +92,10 @@ namespace MiroLio.Tests
 				}
 			});
 			Assert.Null(new ResourcesText(Path.Combine(Gui.WorkDir, "resources_tst.properties")).GetString("# comment"));
+			File.WriteAllText(Path.Combine(Gui.WorkDir, "resources_dup.properties"), "A=1\na=2\nB=3\n");
+			ResourcesText repeated = new ResourcesText(Path.Combine(Gui.WorkDir, "resources_dup.properties"));
+			Assert.Equal("2", repeated.GetString("A"));
+			Assert.Equal("3", repeated.GetString("B"));
 
 			string xml = Path.Combine(Gui.WorkDir, "resources.xml");
 			File.WriteAllText(xml, "<?xml version=\"1.0\"?><Resources><Property key=\"OK\" value=\"Fine\" /></Resources>");
@@ -130,6 +148,11 @@ namespace MiroLio.Tests
 			Assert.Equal(12f, font.Size);
 			Assert.Equal(font.Name + ",Bold,12", FontService.Instance.FontToString(font));
 			Assert.Equal(FontService.DEFUALT_FONT, FontService.Instance.StringToFont("Tahoma"));
+			Font both = new Font(font.FontFamily, 8.25f, FontStyle.Bold | FontStyle.Italic);
+			Font back = FontService.Instance.StringToFont(FontService.Instance.FontToString(both));
+			Assert.Equal(FontStyle.Bold | FontStyle.Italic, back.Style);
+			Assert.Equal(8.25f, back.Size);
+			Assert.Equal(FontService.DEFUALT_FONT, FontService.Instance.StringToFont("No Such Family Here,Regular,9"));
 		}
 
 		private class Item : Framework.Core.Util.Comparer.IComparable
@@ -242,6 +265,8 @@ namespace MiroLio.Tests
 			Assert.True(files.DeleteFileIn(dir, "*.txt"));
 			Assert.False(File.Exists(Path.Combine(dir, "b.txt")));
 			Assert.True(File.Exists(Path.Combine(dir, "a.mp3")));
+			Assert.True(files.CheckFolder(Path.Combine(dir, "new", "deeper")));
+			Assert.True(Directory.Exists(Path.Combine(dir, "new", "deeper")));
 		}
 
 		[Fact]
@@ -256,6 +281,16 @@ namespace MiroLio.Tests
 			Assert.Equal("Open", StringUtil.TrimShotCutKey("Open(&O)"));
 			Assert.Equal("src", PathUtil.GetLastDirName("/home/user/src"));
 			Assert.True(FileUtil.IsTextFile(".txt"));
+			Assert.Equal(4, StringUtil.GetMaxLength(new[] { "ab", "abcd", "c" }, false));
+			ListView list = new ListView();
+			list.Items.Add(new ListViewItem(new[] { "key", "value", "more" }));
+			Assert.Equal("value", CollectionUtil.ListToDictionary(list.Items, 0, 1)["key"]);
+
+			// raised once to its subscriber
+			int raised = 0;
+			Framework.Core.Services.ImageService.IconService.Instance.Initialize += delegate { raised++; };
+			Framework.Core.Services.ImageService.IconService.Instance.OnInitialize(this, EventArgs.Empty);
+			Assert.Equal(1, raised);
 			Assert.True(ReflectionHelper.Instance.IsImplemented(typeof(ArrayList), typeof(IList)));
 			Assert.False(ReflectionHelper.Instance.IsImplemented(typeof(ArrayList), typeof(object)));
 		}

@@ -179,8 +179,8 @@ namespace Framework.Core.Properties
 				//Add default property
 				if(defaultValue != null)
 					propertiesCache.Add(key,defaultValue);
-				// A null default passes the cache step and then throws here.
-				return defaultValue.ToString();
+				// A null default is not cached and gives null.
+				return defaultValue == null ? null : defaultValue.ToString();
 			}
 			
 			
@@ -319,9 +319,9 @@ namespace Framework.Core.Properties
 		/// </summary>
 		public IProperties Clone( )
 		{
-			// The copy shares no tree, so only cached values are available in it; any uncached
-			// lookup fails because the tree is null.
+			// The copy reads and writes the same tree; its cache is its own.
 			DefaultProperties properties = new DefaultProperties();
+			properties.propertyTree = this.propertyTree;
 			properties.propertiesCache = (Hashtable)this.propertiesCache.Clone() ;
 			return properties;
 			

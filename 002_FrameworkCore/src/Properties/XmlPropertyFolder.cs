@@ -75,9 +75,8 @@ namespace Framework.Core.Properties
 			// found.
 			foreach(XmlNode childNode in folder.ChildNodes)
 			{
-				// Non-element children such as comments have no attributes, and indexing them
-				// throws here.
-				XmlAttribute propertyItem= childNode.Attributes["key"];
+				// Non-element children such as comments have no attributes.
+				XmlAttribute propertyItem= childNode.Attributes == null ? null : childNode.Attributes["key"];
 				
 				if(childNode.Name == PROPERTY_LABLE_NAME && propertyItem != null && propertyItem.InnerText.Equals(name))
 				{
@@ -126,7 +125,7 @@ namespace Framework.Core.Properties
 				
 			 // Every keyed child is included, not only Property elements, and a duplicate key
 			 // makes Add throw.
-			 XmlAttribute keyAttri = childNode.Attributes["key"];
+			 XmlAttribute keyAttri = childNode.Attributes == null ? null : childNode.Attributes["key"];
 				if(keyAttri != null) 
 					properties.Add(keyAttri.InnerText,childNode.Attributes["value"].InnerText);
 			i++;
@@ -135,16 +134,15 @@ namespace Framework.Core.Properties
 		}
 		public void SetProperty(string key, string value)
 		{
-			// The foreach casts each child to XmlElement, so a comment or text node in the folder
-			// throws here.
-			foreach(XmlElement childNode in folder.ChildNodes)
+			// Comment and text nodes in the folder are passed over.
+			foreach(XmlNode childNode in folder.ChildNodes)
 			{
 				if(childNode.Name == PROPERTY_LABLE_NAME) 
 				{
 					XmlAttribute keyAttri = childNode.Attributes["key"];
 					if(keyAttri != null && keyAttri.InnerText.Equals(key))
 					{
-						childNode.SetAttribute("value",value);
+						((XmlElement)childNode).SetAttribute("value",value);
 						return;
 					}
 				}
@@ -159,7 +157,7 @@ namespace Framework.Core.Properties
 			foreach(XmlNode childNode in folder.ChildNodes)
 			{
 				// Every child element that is not a Property element counts as a subfolder.
-				if(childNode.Name != PROPERTY_LABLE_NAME)
+				if(childNode.Name != PROPERTY_LABLE_NAME && childNode is XmlElement)
 					subFolders.Add(childNode);
 			}
 			
@@ -213,7 +211,7 @@ namespace Framework.Core.Properties
 		}
 		public IPropertyFolder RemoveSubFolder(string name)
 		{
-			foreach(XmlElement childNode in folder.ChildNodes)
+			foreach(XmlNode childNode in folder.ChildNodes)
 			{
 				if(childNode.Name != PROPERTY_LABLE_NAME && childNode.Name == name)
 				{

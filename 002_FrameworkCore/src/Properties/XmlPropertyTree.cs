@@ -82,9 +82,7 @@ namespace Framework.Core.Properties
 				if(childNode.Name == rootNodeTagName )
 				{
 					folder = childNode;
-					// Returns right away once the root is found, so the steps below run only when
-					// it is missing, and the null check then always throws.
-					return;
+					break;
 					 	
 					
 				}
@@ -95,8 +93,6 @@ namespace Framework.Core.Properties
 			foreach(XmlNode subFolderNode in folder.ChildNodes)
 				if(subFolderNode.Name == PROPERTY_LABLE_NAME)
 					isNoProperty = false;
-					
-			folder =doc.CreateElement( rootNodeTagName );
 			
 		}
 		

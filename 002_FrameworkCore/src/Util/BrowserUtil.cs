@@ -47,7 +47,7 @@ namespace Framework.Core.Util
 			RegistryKey subKey= regKeyIE.OpenSubKey("MenuExt", true);
 			RegistryKey newItem = subKey.CreateSubKey(name);
 			newItem.SetValue("", scriptPath);
-			newItem.SetValue("context", menuOption);
+			newItem.SetValue("context", (int) menuOption);
 		}
 
 		public void CreateToolbarIcon()

@@ -54,8 +54,8 @@ namespace Framework.Core.Util
 		{
 			IDictionary dict = new Hashtable();
 
-			// Fewer than three rows gives an empty dictionary; the check counts rows, not columns.
-			if ( list == null || list.Count < 3 )
+			// No rows, or fewer than three columns in the first row, gives an empty dictionary.
+			if ( list == null || list.Count == 0 || list[0].SubItems.Count < 3 )
 				return dict ;
 
 			// Out-of-range indexes fall back to columns 0 and 1. Only the first row is checked.

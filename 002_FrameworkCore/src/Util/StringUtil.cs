@@ -124,8 +124,8 @@ namespace Framework.Core.Util
 			{	
 				if(isByteLength) //line length in char
 					lineLength = lines[i].ToCharArray().Length;
-				else             //line length in number
-					lineLength = lines.Length;
+				else             //line length in chars
+					lineLength = lines[i].Length;
 				if (maxLength < lineLength)
 					maxLength = lineLength;
 			}

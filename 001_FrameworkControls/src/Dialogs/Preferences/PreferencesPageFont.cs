@@ -303,14 +303,15 @@ namespace Framework.Controls.Dialogs.Preferences {
 			string fontStr = FontService.Instance.FontToString((Font) item.Value);
 			string[] fontKeys = fontStr.Split(new char[] {','});
 			LogManager.Instance.GetLogger().Debug(this, "Font of area " + item.Name + " is " + fontStr);
-			// FontToString is expected to give "name,style,size", e.g. "Tahoma,Regular,9"; with
-			// fewer than three parts the boxes are left unchanged.
+			// FontToString is expected to give "name,style,size", e.g. "Tahoma,Regular,9", where a
+			// style of several flags holds commas too; with fewer than three parts the boxes are
+			// left unchanged.
 			if (fontKeys == null || fontKeys.Length < 3) {
 				LogManager.Instance.GetLogger().Debug(this, "Format of Font string is not correct");
 			} else {
 				txtFontName.Text = fontKeys[0];
-				txtFontStyle.Text = fontKeys[1];
-				txtFontSize.Text = fontKeys[2];
+				txtFontStyle.Text = String.Join(",", fontKeys, 1, fontKeys.Length - 2);
+				txtFontSize.Text = fontKeys[fontKeys.Length - 1];
 			}
 		}
 

@@ -65,8 +65,8 @@ namespace Framework.Core.Services.FileService
 		{
 			try
 			{
-				// Passes the parent of path, so the last path segment itself is not created.
-				if(!Directory.Exists(path)) Directory.CreateDirectory(GetDirectory(path));
+				// The folder is created with any missing parents.
+				if(!Directory.Exists(path)) Directory.CreateDirectory(path);
                
 				return true;
 			}

@@ -2,6 +2,7 @@ namespace Framework.Core.Services.FontService
 {
 	using System;
 	using System.Drawing;
+	using System.Globalization;
 	
 	using Framework.Core.Services.Resources;
 	using Framework.Core.Logger;
@@ -89,11 +90,11 @@ namespace Framework.Core.Services.FontService
 		{
 			if( font == null) return "[Unkown Font]";
 			// Produces "name,style,size", e.g. "Tahoma,Bold,9"; styles with several flags contain
-			// commas of their own.
+			// commas of their own, so StringToFont takes the size from the end.
 			return font.Name	+ FONT_STRING_SPERATOR
 							+ font.Style
 							+ FONT_STRING_SPERATOR
-							+ font.Size;
+							+ font.Size.ToString(CultureInfo.InvariantCulture);
 		}
 		public Font ToFont(string name,string styleName,string sizeStr)
 		{
@@ -101,13 +102,18 @@ namespace Framework.Core.Services.FontService
 			string buff1 = name;
 			
 			FontStyle buff2 = (FontStyle) Enum.Parse(typeof(FontStyle),styleName);
-			// Sizes are parsed as integers, so a fractional size such as "8.25" from FontToString
-			// throws.
-			int buff3 = int.Parse(sizeStr);
+			// A fractional size such as "8.25" from FontToString is read as it was written.
+			float buff3 = float.Parse(sizeStr, CultureInfo.InvariantCulture);
 
-			// The constructor either returns a font or throws, so an unknown family name throws
-			// instead of falling back.
-			Font font = new Font(new FontFamily(buff1) , buff3 ,buff2 );
+			// A family name this machine lacks falls back to the default font.
+			Font font = null;
+			try
+			{
+				font = new Font(new FontFamily(buff1) , buff3 ,buff2 );
+			}
+			catch(ArgumentException)
+			{
+			}
 		
 			if(font == null  )  font = DEFUALT_FONT;
 			
@@ -117,15 +123,15 @@ namespace Framework.Core.Services.FontService
 		{		
 			string[] fontConfig = fontString.Split(FONT_STRING_SPERATOR);
 			
-			// Fewer than three parts falls back to Arial 9; extra parts beyond the third are
-			// ignored.
+			// Fewer than three parts falls back to Arial 9; the parts between the name and the size
+			// are the style, e.g. "Bold, Italic".
 			if(fontConfig==null || fontConfig.Length <3)
 			{
 				LogManager.Instance.GetLogger().Debug(this,"Font string format not correct "+fontString);
 				 return DEFUALT_FONT;
 			}
 			else
-				return ToFont(fontConfig[0],fontConfig[1],fontConfig[2]) ; 
+				return ToFont(fontConfig[0],String.Join(FONT_STRING_SPERATOR.ToString(),fontConfig,1,fontConfig.Length-2),fontConfig[fontConfig.Length-1]) ; 
 			
 		}
 		

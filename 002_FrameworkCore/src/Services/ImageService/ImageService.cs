@@ -7,23 +7,16 @@ namespace Framework.Core.Services.ImageService
 	/// </summary>
 	public abstract class ImageService:IService
 	{
-		/// <summary>
-		/// The handlers subscribed here call the same events again when raised, so raising either
-		/// event from outside recurses until the stack overflows.
-		/// </summary>
 		public ImageService()
 		{
-			Initialize+= new EventHandler(OnInitialize);
-			Unload+= new EventHandler(OnUnload);
-
 		}
 
-		//involked by Initialize Event
+		//raises the Initialize Event
 		public virtual void OnInitialize(object sender,EventArgs e)
 		{
 			if(Initialize!=null) Initialize(sender,e);
 		}
-		//involked by Unload Event
+		//raises the Unload Event
 		public virtual void OnUnload(object sender,EventArgs e)
 		{
 			if(Unload!=null)	Unload(sender,e);

@@ -64,9 +64,8 @@ namespace Framework.Core.Services.Resources
 						continue;
 					}
 
-					// A duplicate key makes Add throw, and StringDictionary keys ignore case. The
-					// catch below then ends loading and keeps the entries read so far.
-					resources.Add(keyValue[0].Trim(), keyValue[1].Trim());
+					// StringDictionary keys ignore case; a repeated key keeps the last value.
+					resources[keyValue[0].Trim()] = keyValue[1].Trim();
 
 					line = reader.ReadLine();
 				}

@@ -67,6 +67,7 @@ namespace Framework.Core.Services.StatusService
             {
 				this.sFormat.Dispose();
 			}
+			base.Dispose(disposing);
 		}
 	}
 }
