@@ -393,9 +393,9 @@ namespace MiroLio.Main
 				}
 				catch(Exception e)
 				{
-					// A failed write is reported to the user, but the steps below still run and
-					// change the sync state.
+					// A failed write is reported to the user and leaves the state as it was.
 					MessageService.Instance.ShowError(e, "");
+					return;
 				}
 
 				// Retireve the latest version

@@ -131,10 +131,13 @@ namespace MiroLio.Main
 				CommitParent(parentNode);
 
 			// The state is set to BothExistAndEqual only after Commit returns, so a LocalOnly
-			// folder is added to the library just once.
+			// folder is added to the library just once; a folder Commit deletes or skips keeps its
+			// state.
+			SyncState committedState = folderNode.SyncState;
 			Commit(folderNode);
 
-			folderNode.SyncState = SyncState.BothExistAndEqual;
+			if (committedState == SyncState.LocalOnly || committedState == SyncState.BothExistButNotEqual)
+				folderNode.SyncState = SyncState.BothExistAndEqual;
 		}
 
 		private void CommitFolder(FolderNode folderNode, bool isOverride, bool isRecursive)

@@ -112,6 +112,57 @@ namespace MiroLio.Tests
 			Assert.Equal("", Gui.Unanswered());
 			Assert.Equal(count, Gui.Run(() => Tree.Nodes.Count));
 			Assert.Equal(1L, Gui.Sql("SELECT COUNT(*) FROM Project WHERE Name = 'Create me'"));
+
+			// a stored project saved under a free name is stored under it
+			ProjectNode node = Project("Create me");
+			Assert.True(Gui.Run(delegate
+			{
+				node.UserData.Name = "Created and renamed";
+				return node.Save();
+			}));
+			Assert.Equal(1L, Gui.Sql("SELECT COUNT(*) FROM Project WHERE Name = 'Created and renamed'"));
+		}
+
+		[Fact]
+		public void NodeAndItemListsHandOutTheirOwnItems()
+		{
+			Gui.Run(delegate
+			{
+				FolderNode folder = new FolderNode(new FolderData("one"));
+				ProjectNode project = new ProjectNode(new ProjectData("two"));
+				FolderNodeCollection folders = new FolderNodeCollection(new FolderNode[] { folder, project });
+				ProjectNodeCollection projects = new ProjectNodeCollection(new ProjectNode[] { project });
+				foreach (FolderNode each in folders)
+					Assert.NotNull(each.UserData);
+				foreach (ProjectNode each in projects)
+					Assert.Same(project, each);
+				Assert.Same(project, folders[typeof(ProjectNode).FullName]);
+				Assert.Same(project, projects[typeof(ProjectNode).FullName]);
+				FolderNode[] folderArray = new FolderNode[2];
+				folders.CopyTo(folderArray, 0);
+				ProjectNode[] projectArray = new ProjectNode[1];
+				projects.CopyTo(projectArray, 0);
+				Assert.Same(project, folderArray[1]);
+				Assert.Same(project, projectArray[0]);
+
+				FileLividCollection files = new FileLividCollection();
+				files.Add(new FileListViewItemData(Path.Combine(Gui.WorkDir, "none.txt")));
+				foreach (FileListViewItemData each in files)
+					Assert.Null(each.FileInfo);
+				RecycleLividCollection recycled = new RecycleLividCollection();
+				recycled.Add(new RecycleListViewItemData());
+				foreach (RecycleListViewItemData each in recycled)
+					Assert.NotNull(each);
+			});
+
+			// entities equal by name are one key
+			PEDoc doc = new PEDoc();
+			doc.Name = "same";
+			PEDoc again = new PEDoc();
+			again.Name = "same";
+			System.Collections.Hashtable table = new System.Collections.Hashtable();
+			table[doc] = 1;
+			Assert.True(table.ContainsKey(again));
 		}
 
 		[Fact]

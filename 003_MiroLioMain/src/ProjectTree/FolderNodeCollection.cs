@@ -46,12 +46,12 @@ namespace MiroLio.Main.ProjectTree
         }
 
         /// <summary>
-        /// Raises FolderClear after the base clear; with no subscriber the Invoke call throws.
+        /// Raises FolderClear after the base clear.
         /// </summary>
         protected override void OnClear()
         {
             base.OnClear();
-            clearRefreshFolderHandler.Invoke(this, new EventArgs());
+            clearRefreshFolderHandler?.Invoke(this, new EventArgs());
         }
 
         public FolderNodeCollection()
@@ -78,11 +78,11 @@ namespace MiroLio.Main.ProjectTree
         /// Looks for an entry whose runtime type has the given full name; returns null when none
         /// matches.
         /// </summary>
-        public FolderNodeCollection this[string typeName]
+        public FolderNode this[string typeName]
         {
             get
             {
-                foreach (FolderNodeCollection entry in this)
+                foreach (FolderNode entry in this)
                 {
                     if (entry.GetType().FullName == typeName)
                     {
@@ -95,15 +95,14 @@ namespace MiroLio.Main.ProjectTree
         }
 
         /// <summary>
-        /// Raises FolderNodeAdded for every stored node, so a subscriber must be attached before
-        /// the first Add, including the copying constructors.
+        /// Raises FolderNodeAdded for every stored node that has a subscriber.
         /// </summary>
         public int Add(FolderNode value)
         {
             int i = List.Add(value);
             if (i >= 0)
             {
-                applyRefreshFolderHandler.Invoke(this, new TreeViewEventArgs(value));
+                applyRefreshFolderHandler?.Invoke(this, new TreeViewEventArgs(value));
             }
             return i;
         }
@@ -171,7 +170,7 @@ namespace MiroLio.Main.ProjectTree
             return List.Contains(value);
         }
 
-        public void CopyTo(FolderNodeCollection[] array, int index)
+        public void CopyTo(FolderNode[] array, int index)
         {
             ((ICollection) (List)).CopyTo(array, index);
         }
@@ -197,7 +196,7 @@ namespace MiroLio.Main.ProjectTree
         public void Remove(FolderNode value)
         {
             List.Remove(value);
-            removeRefreshFolderHandler.Invoke(this, new TreeViewEventArgs(value));
+            removeRefreshFolderHandler?.Invoke(this, new TreeViewEventArgs(value));
         }
 
         /// <summary>
@@ -209,7 +208,7 @@ namespace MiroLio.Main.ProjectTree
         }
 
         /// <summary>
-        /// Wraps the list enumerator; the typed Current casts each element to the collection type.
+        /// Wraps the list enumerator; the typed Current gives each element as a node.
         /// </summary>
         public class IFolderNodeEnumerator : IEnumerator
         {
@@ -222,9 +221,9 @@ namespace MiroLio.Main.ProjectTree
                 baseEnumerator = temp.GetEnumerator();
             }
 
-            public FolderNodeCollection Current
+            public FolderNode Current
             {
-                get { return ((FolderNodeCollection) baseEnumerator.Current); }
+                get { return ((FolderNode) baseEnumerator.Current); }
             }
 
             object IEnumerator.Current

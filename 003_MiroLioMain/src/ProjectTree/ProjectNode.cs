@@ -39,8 +39,9 @@ namespace MiroLio.Main.ProjectTree
         }
 
         /// <summary>
-        /// Inserts a new project when none with this name exists, updates a stored one and returns
-        /// false, or reports an error when the name is taken but this data has no ID.
+        /// Inserts a new project when none with this name exists, or updates this stored one under
+        /// its new name; updates a stored one of this name and returns false, or reports an error
+        /// when the name is taken but this data has no ID.
         /// </summary>
         public bool Save()
         {
@@ -63,6 +64,11 @@ namespace MiroLio.Main.ProjectTree
                     // Takes the ID given by the store, so later saves update the stored project
                     // instead of adding another.
                     UserData.ID = UserData.Entity.ID;
+                }
+                else
+                {
+                    // A stored project renamed to a free name
+                    LibServer.Instance.UpdateEntityToLib(UserData.Entity);
                 }
             }
             else

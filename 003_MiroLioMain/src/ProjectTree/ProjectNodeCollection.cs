@@ -50,11 +50,11 @@ namespace MiroLio.Main.ProjectTree
         /// <summary>
         /// Finds an entry whose runtime type has the given full name, or null.
         /// </summary>
-        public ProjectNodeCollection this[string typeName]
+        public ProjectNode this[string typeName]
         {
             get
             {
-                foreach (ProjectNodeCollection entry in this)
+                foreach (ProjectNode entry in this)
                 {
                     if (entry.GetType().FullName == typeName)
                     {
@@ -66,15 +66,14 @@ namespace MiroLio.Main.ProjectTree
         }
 
         /// <summary>
-        /// Raises ProjectNodeAdded with the new node; with no subscriber the Invoke call throws, so
-        /// the copying constructors only work with subscribers attached.
+        /// Raises ProjectNodeAdded with the new node when it has a subscriber.
         /// </summary>
         public int Add(ProjectNode value)
         {
             int i = List.Add(value);
             if (i >= 0)
             {
-                applyRefreshFolderHandler.Invoke(this, new TreeViewEventArgs(value));
+                applyRefreshFolderHandler?.Invoke(this, new TreeViewEventArgs(value));
             }
 
             return i;
@@ -102,7 +101,7 @@ namespace MiroLio.Main.ProjectTree
             return List.Contains(value);
         }
 
-        public void CopyTo(ProjectNodeCollection[] array, int index)
+        public void CopyTo(ProjectNode[] array, int index)
         {
             ((ICollection) (List)).CopyTo(array, index);
         }
@@ -131,7 +130,7 @@ namespace MiroLio.Main.ProjectTree
         }
 
         /// <summary>
-        /// Wraps the list enumerator; Current casts each element to the collection type.
+        /// Wraps the list enumerator; Current gives each element as a node.
         /// </summary>
         public class IProjectNodeEnumerator: IEnumerator
         {
@@ -144,9 +143,9 @@ namespace MiroLio.Main.ProjectTree
                 baseEnumerator = temp.GetEnumerator();
             }
 
-            public ProjectNodeCollection Current
+            public ProjectNode Current
             {
-                get { return ((ProjectNodeCollection) baseEnumerator.Current); }
+                get { return ((ProjectNode) baseEnumerator.Current); }
             }
 
             object IEnumerator.Current

@@ -25,7 +25,7 @@ namespace MiroLio.Main.Resource
         /// <summary>
         /// Empty default, so if no resource supplies this key the message shown is empty.
         /// </summary>
-        public string COMMIT_FILE_ERROR = "";
+        public string COMMIT_FILE_ERROR = "Failed to commit file";
         public string COMMIT_FILE_STATUS_ON_BAR = "Commit files";
         /// <summary>
         /// Texts without placeholders, such as this one, are used as prefixes and have the item

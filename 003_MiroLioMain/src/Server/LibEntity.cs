@@ -73,12 +73,11 @@ namespace MiroLio.Main.Server
         }
 
         /// <summary>
-        /// The hash is by reference while equality is by name, so equal entities can land in
-        /// different hash buckets.
+        /// The hash is by name, as equality is.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return this.name == null ? 0 : this.name.GetHashCode();
         }
 
     }

@@ -159,12 +159,14 @@ namespace MiroLio.Main.Views
         }
         #endregion
         /// <summary>
-        /// Only the version cell is refreshed; the row colour is not updated.
+        /// Only the version cell is refreshed; the row colour is not updated. An item with no row,
+        /// such as one the type filter hides, has nothing to refresh.
         /// </summary>
         private void livid_SyncStateChanged(object sender, EventArgs e)
         {
             FileListViewItemData livid = (FileListViewItemData)sender;
-            livid.ListViewItem.SetSubItem(COLUMN_NAME_VERSION, livid.GetVersion());
+            if (livid.ListViewItem != null)
+                livid.ListViewItem.SetSubItem(COLUMN_NAME_VERSION, livid.GetVersion());
         }
     }
 }

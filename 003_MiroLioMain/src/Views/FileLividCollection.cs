@@ -27,14 +27,13 @@ namespace MiroLio.Main.Views
 		}
 
 		/// <summary>
-		/// Each element is cast to FileLividCollection, so this throws once it reaches an element
-		/// of any other type.
+		/// Finds an element whose runtime type has the given full name, or null.
 		/// </summary>
-		public FileLividCollection	this[string typeName]
+		public FileListViewItemData	this[string typeName]
 		{
 			get
 			{
-				foreach (FileLividCollection mapping in this)
+				foreach (FileListViewItemData mapping in this)
 				{
 					if (mapping.GetType().FullName == typeName)
 					{
@@ -80,7 +79,7 @@ namespace MiroLio.Main.Views
 			return List.Contains(value);
 		}
 
-		public void	CopyTo(FileLividCollection[] array, int index)
+		public void	CopyTo(FileListViewItemData[] array, int index)
 		{
 			this.List.CopyTo(array, index);
 		}
@@ -96,8 +95,7 @@ namespace MiroLio.Main.Views
 		}
 
 		/// <summary>
-		/// Current casts each element to FileLividCollection, so a typed foreach over this
-		/// collection throws. Use the int indexer instead.
+		/// Current gives each element as its item data.
 		/// </summary>
 		public IDocEnumerator GetEnumerator()
 		{
@@ -126,9 +124,9 @@ namespace MiroLio.Main.Views
 				this.baseEnumerator	= temp.GetEnumerator();
 			}
 
-			public FileLividCollection Current
+			public FileListViewItemData Current
 			{
-				get { return ((FileLividCollection)(baseEnumerator.Current)); }
+				get { return ((FileListViewItemData)(baseEnumerator.Current)); }
 			}
 
 			object IEnumerator.Current

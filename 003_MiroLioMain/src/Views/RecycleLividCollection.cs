@@ -27,14 +27,13 @@ namespace MiroLio.Main.Views
 		}
 
 		/// <summary>
-		/// Each element is cast to RecycleLividCollection, so this throws once it reaches an
-		/// element of any other type.
+		/// Finds an element whose runtime type has the given full name, or null.
 		/// </summary>
-		public RecycleLividCollection	this[string typeName]
+		public RecycleListViewItemData	this[string typeName]
 		{
 			get
 			{
-				foreach (RecycleLividCollection mapping in this)
+				foreach (RecycleListViewItemData mapping in this)
 				{
 					if (mapping.GetType().FullName == typeName)
 					{
@@ -77,7 +76,7 @@ namespace MiroLio.Main.Views
 			return List.Contains(value);
 		}
 
-		public void	CopyTo(RecycleLividCollection[] array, int index)
+		public void	CopyTo(RecycleListViewItemData[] array, int index)
 		{
 			this.List.CopyTo(array, index);
 		}
@@ -93,8 +92,7 @@ namespace MiroLio.Main.Views
 		}
 
 		/// <summary>
-		/// Current casts each element to RecycleLividCollection, so a typed foreach throws. Use the
-		/// int indexer instead.
+		/// Current gives each element as its item data.
 		/// </summary>
 		public RecycleLividEnumerator GetEnumerator()
 		{
@@ -124,9 +122,9 @@ namespace MiroLio.Main.Views
 				this.baseEnumerator	= temp.GetEnumerator();
 			}
 
-			public RecycleLividCollection Current
+			public RecycleListViewItemData Current
 			{
-				get { return ((RecycleLividCollection)(baseEnumerator.Current)); }
+				get { return ((RecycleListViewItemData)(baseEnumerator.Current)); }
 			}
 
 			object IEnumerator.Current

@@ -83,9 +83,8 @@ namespace MiroLio.Main.Views
 			{
 				CompareResultItem ci = (CompareResultItem)syncResultList[i];
 				Rectangle leftRec = CalcLeftRectangle(ci.Left.From, ci.Left.To);
-				// The clip width is used as the panel width, so a partial repaint puts the right
-				// braces at the wrong place.
-				Rectangle rightRec = CalcRightRectangle(e.ClipRectangle.Width, ci.Right.From, ci.Right.To);
+				// The right braces stand at the panel's right edge, whatever part is repainted.
+				Rectangle rightRec = CalcRightRectangle(this.ClientSize.Width, ci.Right.From, ci.Right.To);
 				
 				DrawUtil.DrawRightBrace(e.Graphics, leftRec, pen);
 				DrawUtil.DrawLeftBrace(e.Graphics, rightRec, pen);

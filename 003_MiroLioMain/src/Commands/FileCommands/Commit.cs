@@ -104,7 +104,7 @@ namespace MiroLio.Main.Commands.FileCommands
                         ExListViewItem lvitem = (ExListViewItem)fileListView.SelectedItems[i];
                         FileListViewItemData livid = (FileListViewItemData)lvitem.UserData;
                         // An exception here stops the loop; files already committed stay committed
-                        // and the rest are skipped, with only a log entry and no user message.
+                        // and the rest are skipped, and the user is told.
                         DocumentManager.Instance.Commit(livid, this.isOverride, folderNode);
                         base.ProgressMonitor.Worked(1);
                     }
@@ -116,6 +116,7 @@ namespace MiroLio.Main.Commands.FileCommands
                 {
                     // log
                     LogManager.Instance.GetLogger().Error(this, ex);
+                    MessageService.Instance.ShowError(ex, StringResource.Instance.COMMIT_FILE_ERROR);
                 }
                 finally
                 {
