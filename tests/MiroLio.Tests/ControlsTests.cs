@@ -110,6 +110,9 @@ namespace MiroLio.Tests
 				buttons[3].Checked = true;
 				Assert.Equal("four", group.GetSelectionText());
 				Assert.Equal("four", published);
+				// new options take the place of the old
+				group.Options = new[] { "yes", "no" };
+				Assert.Equal(2, group.Controls.Count);
 			}, group);
 		}
 
@@ -254,6 +257,34 @@ namespace MiroLio.Tests
 			Assert.Equal("", Gui.Unanswered());
 			Assert.Equal(DialogResult.OK, result);
 			Assert.Equal(4, shown);
+			// no content: an empty page
+			Gui.Answer(Gui.Click("btnCancel"));
+			Gui.Run(delegate
+			{
+				DlgProperty.Instance.InitDlgContent(new DictionaryEntry[0]);
+				return DlgProperty.Instance.ShowDialog();
+			});
+			Assert.Equal("", Gui.Unanswered());
+		}
+
+		[Fact]
+		public void MultiInputBoxGivesAValueAnEntry()
+		{
+			InputEntry[] entries = { new InputEntry("Name", InputEntryType.TEXTBOX, null, false, new Size(100, 0)),
+				new InputEntry("Kind", InputEntryType.RADIOBUTTON, new string[] { "a", "b" }, false, new Size(150, 40)) };
+			Gui.Answer(delegate(Form dialog)
+			{
+				((RadioButtonsGroup) Gui.FindType(dialog, typeof(RadioButtonsGroup))).RadioButtons[1].Checked = true;
+				((DlgMultiInputBox) dialog).Clear();
+				((Button) Gui.Find(dialog, "btnOK")).PerformClick();
+			});
+			object[] values = Gui.Run(() => DlgMultiInputBox.Show("info", "Input", entries));
+			Assert.Equal(new object[] { "", -1 }, values);
+
+			// no entries: the error, then no values
+			Gui.Answer(Gui.Click("btnOK"), Gui.Click("btnOK"));
+			Assert.Empty(Gui.Run(() => DlgMultiInputBox.Show("info", "Input", new InputEntry[0])));
+			Assert.Equal("", Gui.Unanswered());
 		}
 
 		[Fact]
@@ -270,6 +301,7 @@ namespace MiroLio.Tests
 				view = new DBListView();
 				view.DataSource = table;
 				view.InitColumns(new[] { 1, 0 }, new[] { 100, 50 });
+				view.InitColumns(new[] { 1, 0 }, new[] { 100, 50 });
 				view.RefreshData(0);
 			});
 			OnForm(delegate
@@ -278,6 +310,7 @@ namespace MiroLio.Tests
 				Assert.Equal("one", view.Items[0].SubItems[1].Text);
 				Assert.Equal("", view.Items[1].SubItems[1].Text);
 				Assert.Equal("Name", view.Columns[1].Text);
+				Assert.Equal(3, view.Columns.Count);
 			}, view);
 		}
 
@@ -310,7 +343,10 @@ namespace MiroLio.Tests
 				Assert.Equal(DragDropEffects.Copy, home.GetDragDropEffect(dragged, DragDropEffects.Copy));
 				home.DoDragDrop(dragged, DragDropEffects.Copy);
 				Assert.Equal("Plan", home.Nodes[0].Text);
+				Assert.Equal("Plan", ((Note) ((LeafNode) home.Nodes[0]).UserData).Name);
 				Assert.Same(plan, work.Nodes[0]);
+				home.DoDragDrop(new DataObject(work), DragDropEffects.Copy);
+				Assert.Equal(1L, ((Category) ((CategoryNode) home.Nodes[1]).UserData).ID);
 				home.DoDragDrop(new DataObject(work), DragDropEffects.Move);
 				Assert.Same(home, work.Parent);
 
@@ -341,6 +377,13 @@ namespace MiroLio.Tests
 			Assert.True(info.GetInfo());
 			Assert.Equal("Other", info.Title.TrimEnd('\0'));
 			Assert.Equal("Artist", info.Artist.TrimEnd('\0'));
+
+			// a file with no tag keeps its sound and gets one appended
+			File.WriteAllBytes(file, content.Take(172).ToArray());
+			Assert.True(info.SetInfo());
+			Assert.Equal(content.Take(172), File.ReadAllBytes(file).Take(172));
+			Assert.True(info.GetInfo());
+			Assert.Equal("Other", info.Title.TrimEnd('\0'));
 		}
 
 		private static int FreePort()

@@ -78,6 +78,10 @@ namespace Framework.Controls.Common
 		// Componse the radio area
 		private void RefreshButtons()
 		{
+			// the buttons of the options before go
+			if (radioButtons != null)
+				foreach (RadioButton old in radioButtons)
+					old.Dispose();
 			radioButtons = new RadioButton[options.Length];
 			for(int i = 0 ;i < options.Length; i ++)
 			{

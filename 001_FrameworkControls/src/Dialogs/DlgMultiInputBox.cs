@@ -179,8 +179,9 @@ namespace Framework.Controls.Dialogs
 						comboBox.SelectedIndex = 0;
 						break;
 					case InputEntryType.RADIOBUTTON:
-						RadioButton radioButton = inputers[i] as RadioButton;
-						radioButton.Checked = false;
+						RadioButtonsGroup radioGroup = inputers[i] as RadioButtonsGroup;
+						foreach (RadioButton radioButton in radioGroup.RadioButtons)
+							radioButton.Checked = false;
 						break;
 					case InputEntryType.CHECKBOX:
 						CheckBox checkBox = inputers[i] as CheckBox;
@@ -200,10 +201,12 @@ namespace Framework.Controls.Dialogs
 		{
 			LogManager.Instance.GetLogger().Debug(this, "Begin refrom all of the input entries in the dialog");
 
-			// An empty set shows the error and leaves the previous controls in place.
+			// An empty set shows the error and no controls, and OK then gives no values.
 			if (inputEntries == null || inputEntries.Length == 0)
 			{
 				MessageService.Instance.ShowError(RES_INIT_FAIL);
+				this.pnlContent.Controls.Clear();
+				inputers = new Control[0];
 				return;
 			}
 		

@@ -166,9 +166,9 @@ namespace Framework.Controls.Dialogs
 			// the dialog gains focus.
 			this.tbpBase.Controls.Clear();
 			//重置显示框内座标
-			if(labels != null && textBoxs != null && labels.Length == textBoxs.Length)
+			// An empty content list leaves the page empty.
+			if(labels != null && textBoxs != null && labels.Length == textBoxs.Length && labels.Length > 0)
 			{
-				// Needs at least one entry; an empty content list makes this index throw.
 				textBoxs[0].Left = labels[0].Left + labels[0].Width;
 				this.tbpBase.Controls.Clear();
 				this.tbpBase.Controls.AddRange(labels);

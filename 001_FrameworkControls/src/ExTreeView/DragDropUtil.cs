@@ -38,7 +38,7 @@ namespace Framework.Controls.ExTreeView
 				return null;
 
 			// Move detaches the node from its old parent first. A Copy builds a new LeafNode from
-			// the cloned Note and keeps the original context menu path. Any other effect adds
+			// the cloned Note, or a new CategoryNode, and keeps the original context menu path. Any other effect adds
 			// nothing and returns null.
 			switch (effect)
 			{
@@ -51,7 +51,11 @@ namespace Framework.Controls.ExTreeView
 				case DragDropEffects.Copy:
 				{
 					string contextMenuPath = node.ContextmenuAddinTreePath;
-					node = new LeafNode((Note)((Note)node.UserData).Clone());
+					// a category is copied as a category of the same ID and name
+					if (node.UserData is Category)
+						node = new CategoryNode(new Category(((Category)node.UserData).ID, ((Category)node.UserData).Name));
+					else
+						node = new LeafNode((Note)((Note)node.UserData).Clone());
 					node.ContextmenuAddinTreePath = contextMenuPath;
 					break;
 				}
@@ -71,7 +75,7 @@ namespace Framework.Controls.ExTreeView
 			if (node==null || node.UserData==null)
 				return;
 
-			// Only a note is changed by its drop; a category is left as it is.
+			// A drop leaves the data as it is: a note keeps its name.
 			Note note = node.UserData as Note;
 			if (note == null)
 				return;
@@ -88,8 +92,6 @@ namespace Framework.Controls.ExTreeView
 					return;
 				}
 			}
-
-			note.Name = "";
 		}
 	}
 }

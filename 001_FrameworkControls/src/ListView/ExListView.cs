@@ -188,6 +188,8 @@ namespace Framework.Controls.ListView
 				LogManager.Instance.GetLogger().Warning(this, "InitColumns() failed, for empty column names or lengths specified");
 				return;
 			}
+			// the columns are made anew, not added to those there
+			this.Columns.Clear();
 			
 			int totalLength = 0;
 			if (hasNumberColumn)

@@ -219,12 +219,15 @@ namespace Framework.Controls.Messenger
 			{
 				System.Threading.ThreadStart ts = new System.Threading.ThreadStart(RunServer);
 				sThread = new System.Threading.Thread(ts);
+				// the worker ends with the program, whatever it waits for
+				sThread.IsBackground = true;
 				sThread.Start();		  
 			}
 			else if(mRunAs == RunType.RunAsClient)
 			{
 				System.Threading.ThreadStart ts = new System.Threading.ThreadStart(RunClient);
 				sThread = new System.Threading.Thread(ts);
+				sThread.IsBackground = true;
 				sThread.Start();	
 			}
 		}
@@ -315,11 +318,11 @@ namespace Framework.Controls.Messenger
             {
                 // Runs after an IOException too; these fields stay null if the failure happened
                 // before a connection was accepted.
-                writer.Close();
-                reader.Close();
-                socketStream.Close();
-                listener.Stop();
-                connection.Close();
+                writer?.Close();
+                reader?.Close();
+                socketStream?.Close();
+                listener?.Stop();
+                connection?.Close();
             }
         }
         
@@ -334,13 +337,13 @@ namespace Framework.Controls.Messenger
 
 					try
 					{
-						// A failed connect only shows a box; execution continues into GetStream
-						// with an unconnected client.
+						// A failed connect shows a box and ends the session.
 						client.Connect(mAddress,Convert.ToInt32(mPort));
 					}
 					catch
 					{
 						MessageBox.Show("connection failed");
+						return;
 					}
 
                     socketStream = client.GetStream();
@@ -373,11 +376,18 @@ namespace Framework.Controls.Messenger
             }
             finally
             {
-                // Tells the peer the session ended whenever the loop exits.
-                writer.Write ("TERMINATE");
-                writer.Close();
-                reader.Close();
-                socketStream.Close();
+                // Tells the peer the session ended whenever the loop exits, unless the peer is gone
+                // or was never reached.
+                try
+                {
+                    writer?.Write ("TERMINATE");
+                }
+                catch (IOException)
+                {
+                }
+                writer?.Close();
+                reader?.Close();
+                socketStream?.Close();
                 client.Close();
             }
         } // end method RunClient

@@ -32,6 +32,7 @@ namespace Framework.Controls.Messenger
 		public override void Disconnect() 
 		{
 			if(client!=null)client.Close();
+			bConnected = false;
 
 		}
 		#endregion
@@ -54,6 +55,7 @@ namespace Framework.Controls.Messenger
 					catch
 					{
 						MessageBox.Show("connection failed");
+						return;
 					}
 	
 					//获取连接

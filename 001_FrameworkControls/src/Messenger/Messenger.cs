@@ -57,6 +57,11 @@ namespace Framework.Controls.Messenger
 				MessageBox.Show(ex.ToString());
 		
 			}
+			catch(IOException ex)
+			{
+				// a peer that dropped the connection
+				MessageBox.Show(ex.ToString());
+			}
 		}
 		/// <summary>
 		/// Raised from the network thread, so handlers that touch controls run off the UI thread.

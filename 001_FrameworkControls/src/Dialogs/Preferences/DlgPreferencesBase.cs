@@ -210,14 +210,16 @@ namespace Framework.Controls.Dialogs.Preferences
 				Framework.Core.Logger.LogManager.Instance.GetLogger().Debug(this, "Save preferences of " + page.GetType());
 				page.SavePreferences();
 			}
-			// Save classic prefPage current page name.
-			dialogPreferences.LastVisitPageName = currentPage.Title;
+			// Save classic prefPage current page name, when a page was shown.
+			if (currentPage != null)
+				dialogPreferences.LastVisitPageName = currentPage.Title;
 			dialogPreferences.Save();
 		}
 
 		private void btnDefault_Click(object sender, EventArgs e)
 		{
-			currentPage.RestoreAsDefault();
+			if (currentPage != null)
+				currentPage.RestoreAsDefault();
 		}
 	}
 }

@@ -123,7 +123,7 @@ namespace Framework.Controls.Dialogs.Preferences
 						string[] mergeprops = (string[]) value;
 						for(int i = 0; i < this.keys.Length; i++)
 						{
-							string propvalue = (i >= mergeprops.Length) ? null : mergeprops[i];
+							string propvalue = (mergeprops == null || i >= mergeprops.Length) ? null : mergeprops[i];
 							string propname = preferenceAttribute.PropertyKey + DefaultProperties.PROPERTY_PATH_SEPERATOR + keys[i]; 
                             Logger.Instance.GetLogger().Debug(this, "Save property " + propname +
                                 " to be " + propvalue);

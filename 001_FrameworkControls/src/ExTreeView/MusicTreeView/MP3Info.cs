@@ -186,8 +186,8 @@ namespace Framework.Controls.ExTreeView.MusicTreeView
 		}
 
 		/// <summary>
-		/// Overwrites the last 128 bytes of the file in place and does not append. A file without a
-		/// tag therefore loses its final 128 bytes of audio.
+		/// Overwrites the tag in the last 128 bytes of the file in place; a file without a tag gets
+		/// one appended.
 		/// </summary>
 		public override bool  SetInfo()
 		{
@@ -203,6 +203,14 @@ namespace Framework.Controls.ExTreeView.MusicTreeView
 				bw = new BinaryWriter(fs);
 				
 				len = fs.Length - tagLength;
+				byte[] identify = new byte[3];
+				if (len >= 0)
+				{
+					fs.Position = len;
+					fs.Read(identify, 0, identify.Length);
+				}
+				if (Encoding.ASCII.GetString(identify) != "TAG")
+					len = fs.Length;
 				fs.Position = len;
 				IEnumerator infoFieldBufferEnum = infoFieldBuffers.GetEnumerator();
 				while (infoFieldBufferEnum.MoveNext())
