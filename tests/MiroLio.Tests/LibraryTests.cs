@@ -157,11 +157,11 @@ namespace MiroLio.Tests
 				Assert.Equal(0L, Gui.Sql("SELECT COUNT(*) FROM Folder WHERE ID = " + folder.ID));
 
 				// an entity with no child table: only its own row goes
-				PEDoc kept = NewDoc(project, "kept", ".txt", out version);
+				PEDoc kept = NewDoc(project, "libkept", ".txt", out version);
 				Assert.True(LibServer.Instance.AddDocToLib(kept, version));
 				LibServer.Instance.DeleteEntityFromLib(version);
-				Assert.Equal(0L, Gui.Sql("SELECT COUNT(*) FROM DocumentAll WHERE Name = 'kept'"));
-				Assert.Equal(1L, Gui.Sql("SELECT COUNT(*) FROM Document WHERE Name = 'kept'"));
+				Assert.Equal(0L, Gui.Sql("SELECT COUNT(*) FROM DocumentAll WHERE Name = 'libkept'"));
+				Assert.Equal(1L, Gui.Sql("SELECT COUNT(*) FROM Document WHERE Name = 'libkept'"));
 
 				// by a condition: the values set stand in SET, after the table's name
 				Hashtable deleted = new Hashtable();

@@ -261,6 +261,21 @@ namespace Framework.Core.Services.ImageService {
 
 
         /// <summary>
+        /// An icon of its own from an icon handle, which is then released through user32's
+        /// DestroyIcon, which only Windows has.
+        /// </summary>
+        private static Icon IconOfHandle(IntPtr handle)
+        {
+            Icon icon = (Icon)Icon.FromHandle(handle).Clone();
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                DestroyIcon(handle);
+            return icon;
+        }
+
+        [System.Runtime.InteropServices.DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr handle);
+
+        /// <summary>
         /// 从对应大小的ImageList中取得对应key的图标对象
         /// </summary>
         /// <param name="key"></param>
@@ -277,27 +292,26 @@ namespace Framework.Core.Services.ImageService {
                 case IconSize.Icon16:
                     if (index >= 0 && index < this.iconList16.Images.Count)
                     {
-                        Bitmap bmp = (Bitmap)this.iconList16.Images[index];
-
                         //使用Bitmap的GetHicon方法代替Icon类的FromHandle方法
                         //因为后者会抛出异常：Parameter is not Valid 
-                        return Icon.FromHandle(bmp.GetHicon());
+                        using (Bitmap bmp = (Bitmap)this.iconList16.Images[index])
+                            return IconOfHandle(bmp.GetHicon());
                     }
                     else
                         break;
                 case IconSize.Icon32:
                     if (index >= 0 && index < this.iconList32.Images.Count)
                     {
-                        Bitmap bmp = (Bitmap)this.iconList32.Images[index];
-                        return Icon.FromHandle(bmp.GetHicon());
+                        using (Bitmap bmp = (Bitmap)this.iconList32.Images[index])
+                            return IconOfHandle(bmp.GetHicon());
                     }
                     else
                         break;
                 case IconSize.Icon48:
                     if (index >= 0 && index < this.iconList48.Images.Count)
                     {
-                        Bitmap bmp = (Bitmap)this.iconList48.Images[index];
-                        return Icon.FromHandle(bmp.GetHicon());
+                        using (Bitmap bmp = (Bitmap)this.iconList48.Images[index])
+                            return IconOfHandle(bmp.GetHicon());
                     }
                     else
                         break;
@@ -305,8 +319,8 @@ namespace Framework.Core.Services.ImageService {
                 case IconSize.Icon64:
                     if (index >= 0 && index < this.iconList64.Images.Count)
                     {
-                        Bitmap bmp = (Bitmap)this.iconList64.Images[index];
-                        return Icon.FromHandle(bmp.GetHicon());
+                        using (Bitmap bmp = (Bitmap)this.iconList64.Images[index])
+                            return IconOfHandle(bmp.GetHicon());
                     }
                     else
                         break;
