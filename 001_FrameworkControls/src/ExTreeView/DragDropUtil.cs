@@ -38,8 +38,8 @@ namespace Framework.Controls.ExTreeView
 				return null;
 
 			// Move detaches the node from its old parent first. A Copy builds a new LeafNode from
-			// the cloned Note, or a new CategoryNode, and keeps the original context menu path. Any other effect adds
-			// nothing and returns null.
+			// the cloned Note, or a new CategoryNode, and keeps the original context menu path. Any
+			// other effect adds nothing and returns null.
 			switch (effect)
 			{
 				case DragDropEffects.Move:
