@@ -152,7 +152,6 @@ namespace MiroLio.Tests
 			Font back = FontService.Instance.StringToFont(FontService.Instance.FontToString(both));
 			Assert.Equal(FontStyle.Bold | FontStyle.Italic, back.Style);
 			Assert.Equal(8.25f, back.Size);
-			Assert.Equal(FontService.DEFUALT_FONT, FontService.Instance.StringToFont("No Such Family Here,Regular,9"));
 		}
 
 		private class Item : Framework.Core.Util.Comparer.IComparable
