@@ -405,7 +405,7 @@ namespace Framework.Data.Persistence
 			// join column
 			string columns = null;
 			foreach ( DictionaryEntry de in paramTable )
-				columns = SqlJoinUtil.JoinColumnSetValues( columns, de.Key.ToString(), de.Value == null ? typeof( String ) : de.Value.GetType() );
+				columns = SqlJoinUtil.JoinColumnSetValues( columns, de.Key.ToString(), SqlJoinUtil.ValueType( de.Value ) );
 			sb.Append( SqlMaker.Instance.SetParam( columns, paramTable ) ).Append( " WHERE " );
 
 			// join condition

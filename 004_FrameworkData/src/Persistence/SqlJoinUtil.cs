@@ -50,6 +50,14 @@ namespace Framework.Data.Persistence
 			return JoinColumnsByComma( sql, colValue );
 		}
 
+		/// <summary>
+		/// The type a value is wrapped as; a null value stands for the empty string.
+		/// </summary>
+		public static Type ValueType( object value )
+		{
+			return value == null ? typeof( String ) : value.GetType();
+		}
+
 		public static string WrapValue( string value, Type type )
 		{
 			if ( type.Equals( typeof( Int16 ) ) ||

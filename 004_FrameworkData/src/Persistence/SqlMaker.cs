@@ -175,7 +175,7 @@ namespace Framework.Data.Persistence
 				string propPkPair = null;
 				//Create the SET clause of the sql
 				foreach(DictionaryEntry de in paramTable)
-					propValuePairs = SqlJoinUtil.JoinColumnSetValues (propValuePairs, de.Key.ToString(), de.Value == null ? typeof(String) : de.Value.GetType());
+					propValuePairs = SqlJoinUtil.JoinColumnSetValues (propValuePairs, de.Key.ToString(), SqlJoinUtil.ValueType(de.Value));
 				insertSql.Append(propValuePairs);
 				//Create the WHERE clause of the sql
 				if(conTable.Count > 0)
@@ -183,8 +183,8 @@ namespace Framework.Data.Persistence
 					insertSql.Append(" WHERE ");
 					foreach(DictionaryEntry de in conTable)
 					{
-						propPkPair = SqlJoinUtil.JoinColumnCondition (propPkPair, " AND ",de.Key.ToString(),  de.Value == null ? typeof(String) : de.Value.GetType());
-						Console.Out.WriteLine(de.Value == null ? typeof(String) : de.Value.GetType());
+						propPkPair = SqlJoinUtil.JoinColumnCondition (propPkPair, " AND ",de.Key.ToString(),  SqlJoinUtil.ValueType(de.Value));
+						Console.Out.WriteLine(SqlJoinUtil.ValueType(de.Value));
 					}
 					insertSql.Append(propPkPair);
 				}
