@@ -67,7 +67,7 @@ namespace Framework.Core.Util
 
 			for( int i=0; i < list.Count; i++ )
 			{
-				ListViewItem item = (ListViewItem) list[i];
+				ListViewItem item = list[i];
 				// Hashtable.Add throws when a key text repeats.
 				dict.Add(
 					item.SubItems[keyColIndex].Text,

@@ -41,13 +41,13 @@ namespace Framework.Core.Util
 			// value is converted through its string form. Parse failures throw FormatException,
 			// and any other target type throws NotSupportedException.
 			if (property.PropertyType == typeof(int))
-				property.SetValue(assignee,(int)(int.Parse(value.ToString())), null);
+				property.SetValue(assignee, int.Parse(value.ToString()), null);
 			else if (property.PropertyType == typeof(long))
-				property.SetValue(assignee,(long)(long.Parse(value.ToString())), null);
+				property.SetValue(assignee, long.Parse(value.ToString()), null);
 			else if (property.PropertyType == typeof(Boolean))
-				property.SetValue(assignee,(bool)(bool.Parse(value.ToString())), null);
+				property.SetValue(assignee, bool.Parse(value.ToString()), null);
 			else if (property.PropertyType == typeof(string))
-				property.SetValue(assignee,(string)(value.ToString()), null);
+				property.SetValue(assignee, value.ToString(), null);
 			else 
 				throw new NotSupportedException("Unkown Object type:" + property.PropertyType);
 		}
@@ -80,7 +80,7 @@ namespace Framework.Core.Util
 			ArrayList list = new ArrayList();
 			for(int i=0;i<infos.Length;i++)
 			{
-				PropertyInfo info = infos[i] as PropertyInfo;
+				PropertyInfo info = infos[i];
 				list.Add(info.GetValue(null,null));
 			}
 			return list;

@@ -539,7 +539,7 @@ namespace Framework.Core.Services.MessageService
 			// The 48 px image is assigned only when the service returns an icon, so the label
 			// keeps its previous image otherwise.
 			if (IconService.Instance.GetIcon("Core.Service.MessageService."+ICONS_NAME, IconSize.Icon48) != null)
-				this.messageIcon.Image = (Image)IconService.Instance.GetIcon("Core.Service.MessageService."+ICONS_NAME, IconSize.Icon48).ToBitmap();
+				this.messageIcon.Image = IconService.Instance.GetIcon("Core.Service.MessageService." + ICONS_NAME, IconSize.Icon48).ToBitmap();
 			this.Icon = IconService.Instance.GetIcon("Core.Service.MessageService."+ICONS_NAME, IconSize.Icon16);
 
 			// The order matters: buttons are chosen and made visible first, then centred, and only
