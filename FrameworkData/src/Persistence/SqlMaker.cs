@@ -422,15 +422,15 @@ namespace Framework.Data.Persistence
 			for(int i=0; i<paramValues.Length; i++)
 			{
 				bool flag = false;
-				Attribute[] attributes = Attribute.GetCustomAttributes((PropertyInfo)paramValues[i],false);
+				Attribute[] attributes = Attribute.GetCustomAttributes(paramValues[i], false);
 				for(int j=0; attributes != null && j<attributes.Length && flag == false; j++)
 				{
 					switch(operationType)
 					{
 						case SqlOperationType.Insert:
 						{
-							value = ((PropertyInfo)paramValues[i]).GetValue(pe, null)==null?
-								string.Empty:((PropertyInfo)paramValues[i]).GetValue(pe, null);
+							value = paramValues[i].GetValue(pe, null)==null?
+								string.Empty: paramValues[i].GetValue(pe, null);
 							if(attributes[j] is BlobAttribute)
 							{
 								// store the real blob data to be set later when insert
@@ -441,7 +441,7 @@ namespace Framework.Data.Persistence
 								// Set insert value to sql
 								flag = true; //jump out of j 'for' loop
 								SqlMakerHelper.Instance.CheckBoundary(
-									((PropertyInfo)paramValues[i]).PropertyType, 
+									paramValues[i].PropertyType, 
 									(ColumnAttribute)attributes[j], 
 									value);
 								sql=ReplacePlaceHolder(sql, "?", value, ref columnPos, ref keyPos);
@@ -454,7 +454,7 @@ namespace Framework.Data.Persistence
 							if(attributes[j] is BlobAttribute)
 							{
 								// store the real blob data to be set later when update
-								blobDatas.Add(((BlobAttribute)attributes[j]).TempValueName, ((PropertyInfo)paramValues[i]).GetValue(pe, null));
+								blobDatas.Add(((BlobAttribute)attributes[j]).TempValueName, paramValues[i].GetValue(pe, null));
 								break;
 							}
 							if(attributes[j] is PKAttribute)
@@ -468,8 +468,8 @@ namespace Framework.Data.Persistence
 							if((attributes[j] is PKAttribute) 
 								|| (attributes[j] is ColumnAttribute))
 							{
-								value = ((PropertyInfo)paramValues[i]).GetValue(pe, null)==null?
-									string.Empty:((PropertyInfo)paramValues[i]).GetValue(pe, null).ToString();
+								value = paramValues[i].GetValue(pe, null)==null?
+									string.Empty: paramValues[i].GetValue(pe, null).ToString();
 								// set update value to sql
 								if(placeHolder == "#")
 								{
@@ -479,7 +479,7 @@ namespace Framework.Data.Persistence
 								}
 								else
 									sql=ReplacePlaceHolder(sql, placeHolder, value, ref columnPos, ref keyPos);
-								SqlMakerHelper.Instance.CheckBoundary(((PropertyInfo)paramValues[i]).PropertyType, (ColumnAttribute)attributes[j], value);
+								SqlMakerHelper.Instance.CheckBoundary(paramValues[i].PropertyType, (ColumnAttribute)attributes[j], value);
 							}
 							else
 							{
@@ -494,8 +494,8 @@ namespace Framework.Data.Persistence
 						{
 							if(attributes[j] is PKAttribute)
 							{
-								value = ((PropertyInfo)paramValues[i]).GetValue(pe, null)==null?
-									string.Empty:((PropertyInfo)paramValues[i]).GetValue(pe, null).ToString();
+								value = paramValues[i].GetValue(pe, null)==null?
+									string.Empty: paramValues[i].GetValue(pe, null).ToString();
 								sql=ReplacePlaceHolder(sql, "#", value, ref keyPos, ref columnPos);
 							}
 							else
