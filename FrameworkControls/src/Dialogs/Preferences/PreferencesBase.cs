@@ -45,7 +45,7 @@ namespace Framework.Controls.Dialogs.Preferences
 					if (ReflectionHelper.Instance.IsImplemented(property.PropertyType, typeof (IDictionary)))
 					{
 						IDictionary dicProperties =
-							((DefaultProperties) PropertyService.Instance).GetProperties(preferenceAttribute.PropertyKey);
+							PropertyService.Instance.GetProperties(preferenceAttribute.PropertyKey);
 						if (dicProperties == null)
 						{
 							Framework.Core.Logger.LogManager.Instance.GetLogger().Warning(this, "Failed to load preference setting " + preferenceAttribute.PropertyKey + " as a " +  property.PropertyType);
@@ -58,7 +58,7 @@ namespace Framework.Controls.Dialogs.Preferences
 					else if(property.PropertyType.Equals(typeof(System.String[])))
 					{
 						IDictionary dicProperties =
-							((DefaultProperties) PropertyService.Instance).GetProperties(preferenceAttribute.PropertyKey);
+							PropertyService.Instance.GetProperties(preferenceAttribute.PropertyKey);
 						if (dicProperties == null)
 						{
 							Framework.Core.Logger.LogManager.Instance.GetLogger().Warning(this, "Failed to load preference setting " + preferenceAttribute.PropertyKey + " as a " +  property.PropertyType);
@@ -75,7 +75,7 @@ namespace Framework.Controls.Dialogs.Preferences
 					}
 					else
 					{
-						object value = ((DefaultProperties) PropertyService.Instance).GetProperty(preferenceAttribute.PropertyKey, preferenceAttribute.DefaultValue);
+						object value = PropertyService.Instance.GetProperty(preferenceAttribute.PropertyKey, preferenceAttribute.DefaultValue);
 						if (value == null)
 						{
 							Framework.Core.Logger.LogManager.Instance.GetLogger().Warning(this, "Failed to load preference setting " + preferenceAttribute.PropertyKey + " as a " +  property.PropertyType + ", use default setting");
@@ -111,11 +111,11 @@ namespace Framework.Controls.Dialogs.Preferences
 					if (ReflectionHelper.Instance.IsImplemented(property.PropertyType, typeof (IDictionary)))
 					{
 						IDictionary props = (IDictionary) value;
-						foreach (DictionaryEntry item in (Object[])CollectionUtil.EnumeratorToArray(props.GetEnumerator()))
+						foreach (DictionaryEntry item in CollectionUtil.EnumeratorToArray(props.GetEnumerator()))
 						{
 							string propName = preferenceAttribute.PropertyKey
 							                  + DefaultProperties.PROPERTY_PATH_SEPERATOR + item.Key.ToString();
-							((DefaultProperties) PropertyService.Instance).SetProperty(propName, item.Value);
+							PropertyService.Instance.SetProperty(propName, item.Value);
 						}
 					}
 					else if(property.PropertyType.Equals(typeof(string[])))
@@ -127,12 +127,12 @@ namespace Framework.Controls.Dialogs.Preferences
 							string propname = preferenceAttribute.PropertyKey + DefaultProperties.PROPERTY_PATH_SEPERATOR + keys[i]; 
                             Logger.Instance.GetLogger().Debug(this, "Save property " + propname +
                                 " to be " + propvalue);
-							((DefaultProperties) PropertyService.Instance).SetProperty(propname, propvalue);
+							PropertyService.Instance.SetProperty(propname, propvalue);
 						}
 					}
 					else
 					{
-						((DefaultProperties) PropertyService.Instance).SetProperty(preferenceAttribute.PropertyKey,
+						PropertyService.Instance.SetProperty(preferenceAttribute.PropertyKey,
 						                                                           value);
 					}
 				}

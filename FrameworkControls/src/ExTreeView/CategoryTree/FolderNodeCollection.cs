@@ -129,7 +129,7 @@ namespace Framework.Controls.ExTreeView.CategoryTree
 			// growing it and never ends.
 			for (int i = 0; i < value.Count; i++)
 			{
-				this.Add((FolderNode) value[i]);
+				this.Add(value[i]);
 			}
 		}
 		
@@ -152,7 +152,7 @@ namespace Framework.Controls.ExTreeView.CategoryTree
 		public void CopyTo(FolderNode[] array, int index)
 		{
 			// Default to inherited type
-			((ICollection)this.List).CopyTo(array, index);
+			List.CopyTo(array, index);
 		}
 		
 		/// <summary>
@@ -206,7 +206,7 @@ namespace Framework.Controls.ExTreeView.CategoryTree
 			
 			public IFolderNodeEnumerator(FolderNodeCollection mappings)
 			{
-				temp = (IEnumerable) (mappings);
+				temp = mappings;
 				baseEnumerator = temp.GetEnumerator();
 			}
 
