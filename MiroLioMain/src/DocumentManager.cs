@@ -58,14 +58,14 @@ namespace MiroLio.Main
 			// Add on it when peDocs is non-empty.
 			for( int i = 0 ; fileLividCollection != null && i < fileLividCollection.Count ; i ++)
 			{
-				FileListViewItemData fileLivid = fileLividCollection[i] as FileListViewItemData;
+				FileListViewItemData fileLivid = fileLividCollection[i];
 				FileInfo fileInfo = fileLivid.FileInfo;
 				bool imLocalOnly = true;
 
 				// Loop PE doc to compare to file
 				for ( int j = 0 ; peDocs != null && j < peDocs.Length ; j ++)
 				{
-					PEDoc peDoc = peDocs[j] as PEDoc;
+					PEDoc peDoc = peDocs[j];
 
 					// Check if every entity in PeDoc belong to file in live update list
 					if(fileInfo.Name == peDoc.Name + peDoc.Type)
@@ -112,7 +112,7 @@ namespace MiroLio.Main
 			// Loop PE doc to find is there any entities, which doe not exist in livelist
 			for ( int k = 0 ; peDocs != null && k < peDocs.Length ; k ++)
 			{							
-				PEDoc peDoc = peDocs[k] as PEDoc;
+				PEDoc peDoc = peDocs[k];
 				
 				if(isContainedEntity.Contains(peDoc.Name + peDoc.Type))
 					continue;
@@ -123,7 +123,7 @@ namespace MiroLio.Main
 				FileListViewItemData fileLividLibOnly = 
 					new FileListViewItemData(null);
 					
-				fileLividLibOnly.Entity = peDocs[k] as PEDoc;
+				fileLividLibOnly.Entity = peDocs[k];
 				fileLividLibOnly.Name = peDocs[k].Name + peDocs[k].Type;
 				fileLividLibOnly.SyncState = SyncState.LibOnly;
 				// The tree must have a current folder once any lib-only document exists, or this
@@ -161,7 +161,7 @@ namespace MiroLio.Main
 					fileLividCollection[i].Entity.ParentId = folder.UserData.ID;
 
 				DefaultStatusService.Instance.ProgressMonitor.Worked(1);	
-				Commit(folder.FileLivids[i] as FileListViewItemData, isOverride, folder);
+				Commit(folder.FileLivids[i], isOverride, folder);
 			}		
 		}
 

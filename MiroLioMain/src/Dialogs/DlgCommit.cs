@@ -168,7 +168,7 @@ namespace MiroLio.Main.Dialogs
 					InputEntry ie = commitEntries[1];
 					// Keeps the label at index 0 and sets the checkbox initially checked when the
 					// recursive option is on.
-					ie.InitValue = new object[]{((object[])ie.InitValue)[0], true};
+					ie.InitValue = new object[]{ ie.InitValue[0], true};
 				}
 				string media = RES_MESSAGE + commitName + "'";
 

@@ -82,7 +82,7 @@ namespace MiroLio.Main.Dialogs
 			dlgResult = DlgMultiInputBox.Show(message, RES_VERSION_CHOOSE_TITLE, ie);
 
 			// jump out function if the "CANCEL" clicked.
-			isUserCanceled = ! (bool) DlgMultiInputBox.Instance.ResultOk;
+			isUserCanceled = !DlgMultiInputBox.Instance.ResultOk;
 			// An empty string is returned on cancel; check IsUserCanceled rather than the string.
 			if (isUserCanceled)
 				return string.Empty;

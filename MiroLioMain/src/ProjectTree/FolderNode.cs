@@ -252,7 +252,7 @@ namespace MiroLio.Main.ProjectTree
 		public void SyncLocalAndLibFolder()
 		{
 			string template = StringResource.Instance.TREE_SYNC_FOLDER_STATUS_ON_BAR;
-			( (StringParser) MessageParser.Instance ).Init( template ); 
+			MessageParser.Instance.Init( template ); 
 			Framework.Core.Services.StatusService.DefaultStatusService.Instance.ProgressMonitor.BeginTask( 
 				MessageParser.Instance.ReplaceWith(UserData.Name),
 				this.Folders.Count );
@@ -402,8 +402,8 @@ namespace MiroLio.Main.ProjectTree
 
 				for( int i=0; i < this.Folders.Count; i++ )
 				{
-					this.Nodes.Add( (FolderNode) this.Folders[i] );
-					((FolderNode) this.Folders[i]).RedrawContent();
+					this.Nodes.Add(this.Folders[i]);
+					this.Folders[i].RedrawContent();
 				}
 			}
 		}

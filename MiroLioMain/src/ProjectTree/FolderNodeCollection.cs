@@ -172,7 +172,7 @@ namespace MiroLio.Main.ProjectTree
 
         public void CopyTo(FolderNode[] array, int index)
         {
-            ((ICollection) (List)).CopyTo(array, index);
+            List.CopyTo(array, index);
         }
 
         public int IndexOf(FolderNode value)

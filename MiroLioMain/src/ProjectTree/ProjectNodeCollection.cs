@@ -103,7 +103,7 @@ namespace MiroLio.Main.ProjectTree
 
         public void CopyTo(ProjectNode[] array, int index)
         {
-            ((ICollection) (List)).CopyTo(array, index);
+            List.CopyTo(array, index);
         }
 
         public int IndexOf(ProjectNode value)

@@ -362,7 +362,7 @@ namespace MiroLio.Main.Server
             column.Add("Length");
             column.Add("Comment");
             column.Add("CreateTime");
-            object[] objArr = (object[])pm.FindObjectsByFK(entity, typeof(PEDocVersion), column);
+            object[] objArr = pm.FindObjectsByFK(entity, typeof(PEDocVersion), column);
 
             return (PEDocVersion[])objArr;
         }

@@ -38,7 +38,7 @@ namespace MiroLio.Main.Util
 		/// </summary>
 		public void SyncDirAndFolderNode( string dirPath, FolderNode rootNode, AbstractFilter filter )
 		{
-			object filterEnable = ((DefaultProperties)PropertyService.Instance).GetProperty( "Preferences.Filter.Enable", MCPreferencesFilter.DEFAULT_VALUE_FILTER_ENABLE );
+			object filterEnable = PropertyService.Instance.GetProperty( "Preferences.Filter.Enable", MCPreferencesFilter.DEFAULT_VALUE_FILTER_ENABLE );
             Hashtable checkExistTable = new Hashtable();
             if( !Directory.Exists( dirPath ) )
 				return;

@@ -22,7 +22,7 @@ namespace MiroLio.Main.Views
 		public FileListTabPage(string caption) : base( caption )
         {
             fileListView = new FileListView();
-            string filterString = ((DefaultProperties)PropertyService.Instance).GetProperty(
+            string filterString = PropertyService.Instance.GetProperty(
                 "Preferences.Filter.File",
                 "*.exe, *.obj, *.dll, *.class, *.jar, *.cvsignore");
             fileListView.Filter = new Filter.FileFilter(filterString);

@@ -125,7 +125,7 @@ namespace MiroLio.Main.Views
         private void AddLine(FileListViewItemData livid, string[] details, Color color)
         {
             string type = details[1];
-            object filterEnable = ((DefaultProperties)PropertyService.Instance)
+            object filterEnable = PropertyService.Instance
                 .GetProperty("Preferences.Filter.Enable",
                 MiroLio.Main.Preferences.MCPreferencesFilter.DEFAULT_VALUE_FILTER_ENABLE);
             if ( !bool.Parse(filterEnable.ToString()) || base.Filter == null || !base.Filter.IsFiltered(type))

@@ -120,7 +120,7 @@ namespace MiroLio.Main.Views
 			private IEnumerable temp;
 			public IDocEnumerator(FileLividCollection mappings)
 			{
-				this.temp			= ((IEnumerable)(mappings));
+				this.temp			= mappings;
 				this.baseEnumerator	= temp.GetEnumerator();
 			}
 

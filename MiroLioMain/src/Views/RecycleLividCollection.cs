@@ -118,7 +118,7 @@ namespace MiroLio.Main.Views
 			private IEnumerable temp;
 			public RecycleLividEnumerator(RecycleLividCollection mappings)
 			{
-				this.temp			= ((IEnumerable)(mappings));
+				this.temp			= mappings;
 				this.baseEnumerator	= temp.GetEnumerator();
 			}
 
