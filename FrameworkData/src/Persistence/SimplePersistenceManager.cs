@@ -229,8 +229,7 @@ namespace Framework.Data.Persistence
 				objPE = (IPersistenceEntity)Activator.CreateInstance( returnEntityType );
 				for ( int i = 0; i < refProperties.Length; i ++ ) 
 				{
-					ColumnAttribute[] ca;
-					ca = (ColumnAttribute[])Attribute.GetCustomAttributes( refProperties[i], typeof( ColumnAttribute ) );
+					ColumnAttribute[] ca = (ColumnAttribute[])Attribute.GetCustomAttributes( refProperties[i], typeof( ColumnAttribute ) );
 					if ( ca.Length > 0 && ca[0] != null ) 
 					{
 						string attrName = ca[0].ColumnName;
@@ -238,8 +237,7 @@ namespace Framework.Data.Persistence
 						{
 							int index = Convert.ToInt32( columnIndex[ attrName ] );
 
-							object objValue;
-							objValue = reader.GetValue( index );
+							object objValue = reader.GetValue( index );
 
 							if ( objValue != null && objValue != System.DBNull.Value  ) 
 								refProperties[i].SetValue( objPE, objValue, null  );
@@ -436,7 +434,7 @@ namespace Framework.Data.Persistence
 		/// <param name="blobDatas">the blob values of an update by entity, by parameter name</param>
 		private void UpdateOrDeleteObject( string sql, Hashtable blobDatas = null )
 		{
-			Console.Out.WriteLine("Update object :" + sql.ToString() );
+			Console.Out.WriteLine("Update object :" + sql );
 			this.dataAccess.Open();
 			if ( this.transaction == null )
 				this.transaction = this.dataAccess.BeginTransaction();
@@ -475,15 +473,8 @@ namespace Framework.Data.Persistence
 				sql = sql + " AND " + condition;
 			this.dataAccess.Open();
 			object count = this.dataAccess.ExecuteScalar( sql );
-			int iReturn = 0;
-
-			try
-			{
-				iReturn = Convert.ToInt32( count );
-				LogManager.Instance.GetLogger().Debug( this, "{0} children entity of entity {1} have been found ", iReturn, pe.Name );
-			}
-			finally
-			{}
+			int iReturn = Convert.ToInt32( count );
+			LogManager.Instance.GetLogger().Debug( this, "{0} children entity of entity {1} have been found ", iReturn, pe.Name );
 			return iReturn;
 		}
 

@@ -63,7 +63,6 @@ namespace Framework.Data.Persistence
 			if ( type.Equals( typeof( Int16 ) ) ||
 				type.Equals( typeof( Int32 ) ) ||
 				type.Equals( typeof( Int64 ) ) ||
-				type.Equals( typeof( Int64 ) ) ||
 				type.Equals( typeof( Boolean ) ) ||
 				type.Equals( typeof( byte[] ) ) )
 			{

@@ -127,12 +127,12 @@ namespace Framework.Data.Persistence
 			init(pe.GetType());
 
 			string sql = (string)SqlCache[pe.GetType()+SqlOperationType.Update.ToString()];
-			StringBuilder insertSql = new StringBuilder(DEFAULT_UPDATE_SQL_SIZE);
+			StringBuilder updateSql = new StringBuilder(DEFAULT_UPDATE_SQL_SIZE);
 			PropertyInfo[] pInfos = pe.GetType().GetProperties();
 			
 			if(sql == null)
 			{
-				insertSql.Append("UPDATE ").Append(tableName).Append(" SET ");
+				updateSql.Append("UPDATE ").Append(tableName).Append(" SET ");
 				string propValuePairs = string.Empty;
 				string propPkPair = string.Empty;
 				for(int i=0; i<pInfos.Length; i++)
@@ -150,8 +150,8 @@ namespace Framework.Data.Persistence
 							propValuePairs = SqlJoinUtil.JoinColumnSetValues (propValuePairs, ((ColumnAttribute)attributes[j]).ColumnName,type);
 					}
 				}
-				insertSql.Append(propValuePairs).Append(" WHERE ").Append(propPkPair);
-				sql = insertSql.ToString();
+				updateSql.Append(propValuePairs).Append(" WHERE ").Append(propPkPair);
+				sql = updateSql.ToString();
 				SqlCache.Add(pe.GetType() + SqlOperationType.Update.ToString(), sql);
 			}
 				
@@ -165,30 +165,30 @@ namespace Framework.Data.Persistence
 
 			string cacheKey = entityType+"2"+SqlOperationType.Update.ToString()+SqlMakerHelper.Instance.GenerateCacheKey4Update(paramTable,conTable);
 			string sql = (string)SqlCache[cacheKey];	
-			StringBuilder insertSql = null;
+			StringBuilder updateSql = null;
 			//sql is not cached before, generate it.
 			if(sql == null)
 			{
-				insertSql = new StringBuilder(DEFAULT_UPDATE_SQL_SIZE);
-				insertSql.Append("UPDATE ").Append(tableName).Append(" SET ");
+				updateSql = new StringBuilder(DEFAULT_UPDATE_SQL_SIZE);
+				updateSql.Append("UPDATE ").Append(tableName).Append(" SET ");
 				string propValuePairs = null;
 				string propPkPair = null;
 				//Create the SET clause of the sql
 				foreach(DictionaryEntry de in paramTable)
 					propValuePairs = SqlJoinUtil.JoinColumnSetValues (propValuePairs, de.Key.ToString(), SqlJoinUtil.ValueType(de.Value));
-				insertSql.Append(propValuePairs);
+				updateSql.Append(propValuePairs);
 				//Create the WHERE clause of the sql
 				if(conTable.Count > 0)
 				{
-					insertSql.Append(" WHERE ");
+					updateSql.Append(" WHERE ");
 					foreach(DictionaryEntry de in conTable)
 					{
 						propPkPair = SqlJoinUtil.JoinColumnCondition (propPkPair, " AND ",de.Key.ToString(),  SqlJoinUtil.ValueType(de.Value));
 						Console.Out.WriteLine(SqlJoinUtil.ValueType(de.Value));
 					}
-					insertSql.Append(propPkPair);
+					updateSql.Append(propPkPair);
 				}
-				sql = insertSql.ToString();
+				sql = updateSql.ToString();
 				//put the sql in the cache
 				SqlCache.Add(cacheKey, sql);
 			}
@@ -221,7 +221,7 @@ namespace Framework.Data.Persistence
 			}
 			string[] retValue = new string[2];
 			retValue[0]= sqls[0] == null ? null : SetParam(pe, sqls[0], pInfos, SqlOperationType.Delete);
-			retValue[1]= SetParam(pe, sqls[1], pInfos, SqlOperationType.Delete);;
+			retValue[1]= SetParam(pe, sqls[1], pInfos, SqlOperationType.Delete);
 			LogManager.Instance.GetLogger().Debug(this, "Sql statement generated is : " + retValue[0]);
 			LogManager.Instance.GetLogger().Debug(this, "Sql statement generated is : " + retValue[1]);
 			return retValue;
@@ -230,9 +230,8 @@ namespace Framework.Data.Persistence
 		private string[] GenerateDeleteSql(PropertyInfo[] propertyInfos)
 		{
 			string deleteSql = "DELETE FROM ";
-			string deleteSql1 = deleteSql;//for deleting parent
+			string deleteSql1 = deleteSql + tableName;//for deleting parent
 			string deleteSql2 = deleteSql;//for deleting children
-			deleteSql1 = deleteSql + tableName;
 			string propPkPairs = string.Empty;
 			string propFkPairs = string.Empty;
 
