@@ -230,8 +230,8 @@ namespace Framework.Data.Persistence
 		private string[] GenerateDeleteSql(PropertyInfo[] propertyInfos)
 		{
 			string deleteSql = "DELETE FROM ";
-			string deleteSql1 = deleteSql + tableName;//for deleting parent
-			string deleteSql2 = deleteSql;//for deleting children
+			string deleteParentSql = deleteSql + tableName;//for deleting parent
+			string deleteChildrenSql = deleteSql;//for deleting children
 			string propPkPairs = string.Empty;
 			string propFkPairs = string.Empty;
 
@@ -250,11 +250,11 @@ namespace Framework.Data.Persistence
 					{
 						OneToManyAttribute otma = (OneToManyAttribute)attributes[j];
 						// for deleting all children
-						if(deleteSql2.Equals(deleteSql))
+						if(deleteChildrenSql.Equals(deleteSql))
 						{
 							TableAttribute ta = (TableAttribute)Attribute.GetCustomAttribute(otma.SubEntity, typeof(TableAttribute));
 							string tn = ta.TableName;
-							deleteSql2 += tn;
+							deleteChildrenSql += tn;
 						}
 												
 						string subFkName = ((OneToManyAttribute)attributes[j]).SubFKName;
@@ -262,14 +262,14 @@ namespace Framework.Data.Persistence
 					}
 				}
 			}
-			deleteSql1 += " WHERE ";
-			deleteSql2 += " WHERE ";
-			deleteSql1 += propPkPairs;
-			deleteSql2 += propFkPairs;
+			deleteParentSql += " WHERE ";
+			deleteChildrenSql += " WHERE ";
+			deleteParentSql += propPkPairs;
+			deleteChildrenSql += propFkPairs;
 
 			string[] returnValue = new string[2];
-			returnValue[0] = propFkPairs.Length == 0 ? null : deleteSql2; //deleting children sql first, none without a child table
-			returnValue[1] = deleteSql1; //deleting parent sql second
+			returnValue[0] = propFkPairs.Length == 0 ? null : deleteChildrenSql; //deleting children sql first, none without a child table
+			returnValue[1] = deleteParentSql; //deleting parent sql second
 			return returnValue;
 		}
 		
