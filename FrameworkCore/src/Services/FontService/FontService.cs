@@ -98,18 +98,15 @@ namespace Framework.Core.Services.FontService
 		}
 		public Font ToFont(string name,string styleName,string sizeStr)
 		{
-			
-			string buff1 = name;
-			
-			FontStyle buff2 = (FontStyle) Enum.Parse(typeof(FontStyle),styleName);
+			FontStyle style = (FontStyle) Enum.Parse(typeof(FontStyle),styleName);
 			// A fractional size such as "8.25" from FontToString is read as it was written.
-			float buff3 = float.Parse(sizeStr, CultureInfo.InvariantCulture);
+			float size = float.Parse(sizeStr, CultureInfo.InvariantCulture);
 
 			// A family name this machine lacks falls back to the default font.
 			Font font = null;
 			try
 			{
-				font = new Font(new FontFamily(buff1) , buff3 ,buff2 );
+				font = new Font(new FontFamily(name) , size ,style );
 			}
 			catch(ArgumentException)
 			{
