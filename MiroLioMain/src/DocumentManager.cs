@@ -60,7 +60,7 @@ namespace MiroLio.Main
 			{
 				FileListViewItemData fileLivid = fileLividCollection[i];
 				FileInfo fileInfo = fileLivid.FileInfo;
-				bool imLocalOnly = true;
+				bool isLocalOnly = true;
 
 				// Loop PE doc to compare to file
 				for ( int j = 0 ; peDocs != null && j < peDocs.Length ; j ++)
@@ -70,7 +70,7 @@ namespace MiroLio.Main
 					// Check if every entity in PeDoc belong to file in live update list
 					if(fileInfo.Name == peDoc.Name + peDoc.Type)
 					{
-						imLocalOnly = false;					
+						isLocalOnly = false;					
 						fileLivid.Entity = peDoc;
 
 						// The comparison is by timestamp only: an older local write time means the
@@ -95,7 +95,7 @@ namespace MiroLio.Main
 				}						
 
 				// Exist in local but lib
-				if(imLocalOnly)
+				if(isLocalOnly)
 				{
 					// A file with no matching document gets its entity built from the local file,
 					// so later commits can add it as new.
@@ -325,12 +325,12 @@ namespace MiroLio.Main
 
 		public PEDocVersion RetrieveDocDetailByVersion(FileListViewItemData fileLivid, int majorVersion, int minorVersion)
 		{
-			PEDocVersion latestVersion = new PEDocVersion();
+			PEDocVersion docVersion = new PEDocVersion();
 			PEDoc peDoc = fileLivid.Entity;			
 
 			try
 			{
-				latestVersion = LibServer.Instance.GetDocDetail(
+				docVersion = LibServer.Instance.GetDocDetail(
 					peDoc,
 					majorVersion,
 					minorVersion);
@@ -341,7 +341,7 @@ namespace MiroLio.Main
 					e.Message + Environment.NewLine + e.StackTrace);				
 			}
 
-			return latestVersion;
+			return docVersion;
 		}
 
 
@@ -472,7 +472,7 @@ namespace MiroLio.Main
 			try
 			{
 				recycleLivid.Entity.FolderPath = recycleLivid.TreePath;
-				bool isSucceed = LibServer.Instance.SetDocDeletedStatus(recycleLivid.Entity, 
+				LibServer.Instance.SetDocDeletedStatus(recycleLivid.Entity, 
 					recycleLivid.DocVersionEntity, false);
 			}
 

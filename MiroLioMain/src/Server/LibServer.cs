@@ -175,8 +175,8 @@ namespace MiroLio.Main.Server
             if (isDelete)
                 paramTable.Add("RecycleTime", peDoc.RecycleTime = DateTime.Now);
 
-            Hashtable paramTable2 = new Hashtable();
-            paramTable2.Add("IsDeleted", isDelete);
+            Hashtable versionParamTable = new Hashtable();
+            versionParamTable.Add("IsDeleted", isDelete);
 
             Hashtable condHash = new Hashtable();
             condHash.Add("Name", peDoc.Name);
@@ -198,7 +198,7 @@ namespace MiroLio.Main.Server
 
 
                 pm.UpdateObject(peDoc, paramTable, condHash);
-                pm.UpdateObject(typeof(PEDocVersion), paramTable2, condHash);
+                pm.UpdateObject(typeof(PEDocVersion), versionParamTable, condHash);
                 pm.CurrentTransaction.Commit();
             }
             catch (Exception e)
@@ -362,9 +362,7 @@ namespace MiroLio.Main.Server
             column.Add("Length");
             column.Add("Comment");
             column.Add("CreateTime");
-            object[] objArr = pm.FindObjectsByFK(entity, typeof(PEDocVersion), column);
-
-            return (PEDocVersion[])objArr;
+            return (PEDocVersion[])pm.FindObjectsByFK(entity, typeof(PEDocVersion), column);
         }
 
         public PEDocVersion GetDocDetail(PEDoc peDocInfo)

@@ -55,8 +55,7 @@ namespace MiroLio.Main.Commands.FileCommands
             // document.
             DlgVersionChooser.Instance.Clear();
             DlgVersionChooser.Instance.Init(item.UserData as FileListViewItemData);
-            string version;
-            version = DlgVersionChooser.Instance.Show();
+            string version = DlgVersionChooser.Instance.Show();
 
             // An empty version counts the same as a cancel and retrieves nothing.
             if (DlgVersionChooser.Instance.IsUserCanceled || version == string.Empty)
